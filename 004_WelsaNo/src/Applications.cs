@@ -1,0 +1,13 @@
+namespace WelsaNo
+{
+    /// <summary>
+    /// The tools this library knows about.
+    /// </summary>
+    public enum Applications
+    {
+        SIMSExtractor,
+        CMISExtractor,
+        FrogLive,
+        SIMSLive
+    }
+}

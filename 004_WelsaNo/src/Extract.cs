@@ -1,0 +1,11 @@
+using WelsaNo.MIS;
+
+namespace WelsaNo
+{
+    internal class Extract
+    {
+        public Extract()
+        {
+        }
+    }
+}

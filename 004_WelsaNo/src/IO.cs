@@ -1,0 +1,9 @@
+namespace WelsaNo
+{
+    internal class IO
+    {
+        public IO()
+        {
+        }
+    }
+}

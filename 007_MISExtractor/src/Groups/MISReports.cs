@@ -1,0 +1,7 @@
+namespace MISExtractor.Groups
+{
+    public abstract class MISReports
+    {
+        public abstract void GetReports();
+    }
+}

@@ -1,0 +1,97 @@
+using System;
+using System.IO;
+using System.Text;
+using System.Net;
+
+namespace MISExtractor
+{
+    class MISImageThrower
+    {
+        public MISImageThrower()
+        {
+        }
+
+        public void Throw(string path, string fileName, int id)
+        {
+            try
+            {
+                UTF8Encoding encoding = new UTF8Encoding();
+
+                string reference = WelsaNo.School.Get().SchoolReference() + id.ToString();
+
+                byte[] originaBytes = encoding.GetBytes(reference);
+
+                string post = "id=" + Convert.ToBase64String(originaBytes) + "&name=" + fileName;
+
+                byte[] imageBuffer;
+                using (FileStream fs = new FileStream(path + @"\" + fileName, FileMode.Open, FileAccess.Read))
+                {
+                    imageBuffer = new byte[fs.Length];
+                    fs.Read(imageBuffer, 0, imageBuffer.Length);
+                }
+                string imageBase64 = Convert.ToBase64String(imageBuffer, Base64FormattingOptions.None);
+
+                post += "&image=" + imageBase64;
+
+                byte[] originalBytes = encoding.GetBytes(post);
+
+                HttpWebRequest TestReq;
+
+                string serverConnection = string.Empty;
+
+                if (Global.Get().UseSSL)
+                    serverConnection = "https://";
+                else
+                    serverConnection = "http://";
+
+                TestReq = (HttpWebRequest)HttpWebRequest.Create(serverConnection + Global.Get().FrogServer + "/photo_catch.phtml");
+
+                #region Proxy Bypass list
+                string[] proxyByPassList = { serverConnection };
+                #endregion
+
+                if (Global.Get().BypasProxy)
+                {
+                    TestReq.Proxy = new WebProxy("http://proxy.example:3128", true, proxyByPassList);
+                }
+
+                System.Net.ServicePointManager.Expect100Continue = false;
+
+                TestReq.Method = "POST";
+                TestReq.ContentType = "application/x-www-form-urlencoded";
+                TestReq.ContentLength = originalBytes.Length;
+
+                Stream requestStream;
+
+                requestStream = TestReq.GetRequestStream();
+                requestStream.Write(originalBytes, 0, originalBytes.Length);
+
+                requestStream.Close();
+
+                HttpWebResponse TestResp = (HttpWebResponse)TestReq.GetResponse();
+                string status = string.Empty;
+
+                if (TestResp.StatusCode == HttpStatusCode.OK)
+                {
+                    // Get response stream.
+                    Stream _Response = TestResp.GetResponseStream();
+
+                    // Read response stream.
+                    StreamReader _ResponseRead = new StreamReader(_Response);
+                    status = _ResponseRead.ReadToEnd();
+
+                    Global.Get().WriteToLog(status);
+                }
+                else
+                {
+                    Global.Get().WriteToLog(status);
+                }
+
+            }
+            catch (Exception sysError)
+            {
+                Global.Get().WriteToLog(sysError);
+            }
+        }
+    }
+}

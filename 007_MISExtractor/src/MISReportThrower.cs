@@ -1,0 +1,107 @@
+using System;
+using System.IO;
+using System.Text;
+using System.Net;
+
+namespace MISExtractor
+{
+    class MISReportThrower
+    {
+        public MISReportThrower()
+        {
+        }
+
+        public void Throw(string path, string fileName, int id)
+        {
+            try
+            {
+                UTF8Encoding encoder = new UTF8Encoding();
+
+                string reference = WelsaNo.School.Get().SchoolReference() + id.ToString();
+
+                byte[] originaBytes = encoder.GetBytes(reference);
+
+                string postData = "id=" + Convert.ToBase64String(originaBytes) + "&name=" + fileName;
+
+                byte[] reportBuffer;
+                using (FileStream fs = new FileStream(path + @"\" + fileName, FileMode.Open, FileAccess.Read))
+                {
+                    reportBuffer = new byte[fs.Length];
+                    fs.Read(reportBuffer, 0, reportBuffer.Length);
+                }
+                string reportBase64 = Convert.ToBase64String(reportBuffer, Base64FormattingOptions.None);
+
+                Console.WriteLine("Ref: " + reference);
+                postData += "&report=" + reportBase64;
+
+                byte[] originalBytes = encoder.GetBytes(postData);
+
+                Console.WriteLine("Data Size: " + originalBytes.Length.ToString());
+
+                HttpWebRequest TestReq;
+                
+                string serverConnection = string.Empty;
+
+                if (Global.Get().UseSSL)
+                    serverConnection = "https://";
+                else
+                    serverConnection = "http://";
+
+                TestReq = (HttpWebRequest)HttpWebRequest.Create( serverConnection + Global.Get().FrogServer + "/report_catch.phtml");
+
+                #region Proxy Bypass list
+                string[] proxyByPassList = { serverConnection };
+                #endregion
+
+                if (Global.Get().BypasProxy)
+                {
+                    TestReq.Proxy = new WebProxy("http://proxy.example:3128", true, proxyByPassList);
+                }
+
+                System.Net.ServicePointManager.Expect100Continue = false;
+
+                TestReq.Method = "POST";
+                TestReq.ContentType = "application/x-www-form-urlencoded";
+                TestReq.ContentLength = originalBytes.Length;
+
+                Stream requestStream;
+                
+                requestStream = TestReq.GetRequestStream();
+                requestStream.Write(originalBytes, 0, originalBytes.Length);
+
+                requestStream.Close();
+
+                HttpWebResponse TestResp = (HttpWebResponse)TestReq.GetResponse();
+                string status = string.Empty;
+
+                if (TestResp.StatusCode == HttpStatusCode.OK)
+                {
+                    // Get response stream.
+                    Stream _Response = TestResp.GetResponseStream();
+
+                    // Read response stream.
+                    StreamReader _ResponseRead = new StreamReader(_Response);
+                    status = _ResponseRead.ReadToEnd();
+
+                    using (StreamWriter sw = new StreamWriter("reports.txt"))
+                    {
+                        sw.WriteLine(status);
+                    }
+                    
+                    Console.WriteLine(status);
+                }
+                else
+                {
+                    Console.WriteLine(status);
+                    Global.Get().WriteToLog(status);
+                }
+
+            }
+            catch (Exception sysError)
+            {
+                Console.WriteLine("Request: " + sysError.Message);
+                Global.Get().WriteToLog("Request: " + sysError.Message);
+            }
+        }
+    }
+}
