@@ -66,7 +66,7 @@ namespace Documents
             this.ValidateMSWord();
 
             Log("Reading Config");
-            Global.Get().ReadBasicConfig(WelsaNo.Application.Get().GetInstallationPath(WelsaNo.Applications.Extractors), "config.xml");
+            Global.Get().ReadBasicConfig(WelsaNo.Application.Get().GetInstallationPath(WelsaNo.Applications.SIMSExtractor), "config.xml");
 
             Log("Logging into SIMS");
             SIMSExtractorLibrary.Global.Get().Login();
@@ -247,7 +247,7 @@ namespace Documents
             // Drops every character except letters, digits, dot, space and hyphen, e.g. "Report
             // (1)_v2.docx" becomes "Report 1v2.docx".
             Regex rgx  = new Regex("[^a-zA-Z0-9. -]");
-            string tempPath = WelsaNo.Application.Get().GetInstallationPath(WelsaNo.Applications.Extractors) + @"tmp\";
+            string tempPath = WelsaNo.Application.Get().GetInstallationPath(WelsaNo.Applications.SIMSExtractor) + @"tmp\";
             string tempFileName = tempPath + rgx.Replace(document.StoredFileName,"");
             // Swaps the extension, e.g. "Report 1v2.pdf". For a stored PDF named ".pdf", both
             // paths are the same, so the saved copy is uploaded directly.
@@ -261,9 +261,9 @@ namespace Documents
             Console.WriteLine("Import Check Finished");
 
             //create a temp dir if it does not exist
-            if (!Directory.Exists(WelsaNo.Application.Get().GetInstallationPath(WelsaNo.Applications.Extractors) + @"tmp\"))
+            if (!Directory.Exists(WelsaNo.Application.Get().GetInstallationPath(WelsaNo.Applications.SIMSExtractor) + @"tmp\"))
             {
-                Directory.CreateDirectory(WelsaNo.Application.Get().GetInstallationPath(WelsaNo.Applications.Extractors) + @"tmp\");
+                Directory.CreateDirectory(WelsaNo.Application.Get().GetInstallationPath(WelsaNo.Applications.SIMSExtractor) + @"tmp\");
             }
             // Word opens tempFileName, so this must write the copy under that cleaned name. A
             // failure here reaches the caller without the cleanup below.
@@ -389,7 +389,7 @@ namespace Documents
 
             try
             {
-                string tempPath = WelsaNo.Application.Get().GetInstallationPath(WelsaNo.Applications.Extractors) + @"tmp\";
+                string tempPath = WelsaNo.Application.Get().GetInstallationPath(WelsaNo.Applications.SIMSExtractor) + @"tmp\";
                 if (Directory.Exists(tempPath))
                 {
                     // Non-recursive: a leftover file makes this throw, the error is swallowed and

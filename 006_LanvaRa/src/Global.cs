@@ -290,7 +290,7 @@ namespace LanvaRa
 
             if (paramFile)
             {
-                process.StartInfo.Arguments = process.StartInfo.Arguments + @" /PARAMFILE:""" + WelsaNo.Application.Get().GetInstallationPath(WelsaNo.Applications.SoldeNexImport) + @"PARAMS_" + reportName + @".xml""";
+                process.StartInfo.Arguments = process.StartInfo.Arguments + @" /PARAMFILE:""" + WelsaNo.Application.Get().GetInstallationPath(WelsaNo.Applications.SIMSExtractor) + @"PARAMS_" + reportName + @".xml""";
             }
 
             process.StartInfo.FileName = Global.Get().SIMSServer.InstallPath + @"\CommandReporter.exe";
@@ -362,7 +362,7 @@ namespace LanvaRa
 
             ProcessStartInfo psi = new ProcessStartInfo();
             psi.FileName = simsServer.InstallPath + "/CommandReportImporter.exe";
-            psi.Arguments = "/USER:" + QuoteArgument(simsUser.Username) + @" /PASSWORD:" + QuoteArgument(simsUser.Password) + @" /REPORT:""" + WelsaNo.Application.Get().GetInstallationPath(WelsaNo.Applications.SoldeNexImport) + @"WELSANOLTD_" + reportName + @".RptDef"" /QUIET";
+            psi.Arguments = "/USER:" + QuoteArgument(simsUser.Username) + @" /PASSWORD:" + QuoteArgument(simsUser.Password) + @" /REPORT:""" + WelsaNo.Application.Get().GetInstallationPath(WelsaNo.Applications.SIMSExtractor) + @"WELSANOLTD_" + reportName + @".RptDef"" /QUIET";
             psi.CreateNoWindow = true;
             psi.WindowStyle = ProcessWindowStyle.Hidden;
             psi.UseShellExecute = false;

@@ -4,7 +4,6 @@ using System.IO;
 using MISExtractor;
 using WelsaNo.MIS;
 using MISExtractor.Groups;
-using MISExtractor.Classes;
 
 namespace MISExtractor
 {

@@ -13,7 +13,7 @@ namespace SIMSExtractorLibrary
     /// </summary>
     public sealed class SIMSExtractorLibrary : MISExtractor.MISExtractor
     {
-        public SIMSExtractorLibrary() : base(WelsaNo.MIS.MISGeneric.Get().GetApplication(WelsaNo.MIS.MISApplications.SIMSXT))
+        public SIMSExtractorLibrary() : base(WelsaNo.MIS.MISGeneric.Get().GetApplication(WelsaNo.MIS.MISApplications.SIMS))
         { }
 
         protected override bool PreRequirements()
