@@ -7,6 +7,8 @@ using LanvaRa.Assessment;
 using LanvaRa.Timetable;
 using WelsaNo;
 using LanvaRa.Attendance;
+using RegistrationGroup = LanvaRa.Timetable.RegistrationGroup;
+using Result = LanvaRa.Assessment.Result;
 
 
 namespace LanvaRa.Contacts
@@ -40,7 +42,7 @@ namespace LanvaRa.Contacts
         private string frogReference = string.Empty;
         private DateTime dateOfBirth = DateTime.MinValue;
         private DateTime dateOfAdmission = DateTime.MinValue;
-        private Student simsStudent;
+        private SIMS.Entities.Student simsStudent;
         private StudentSummary simsStudentSummary;
         private List<AttendanceLesson> attendanceLesson = new List<AttendanceLesson>();
         private List<AttendanceReg> attendanceReg = new List<AttendanceReg>();
@@ -164,7 +166,7 @@ namespace LanvaRa.Contacts
             get { return this.dateOfAdmission; }
             set { this.dateOfAdmission = value; }
         }
-        public Student SIMSStudent
+        public SIMS.Entities.Student SIMSStudent
         {
             get { return this.simsStudent; }
         }

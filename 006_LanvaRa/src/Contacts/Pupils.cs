@@ -5,6 +5,7 @@ using SIMS.Entities;
 using SIMS.Processes;
 using WelsaNo;
 using LanvaRa.Attendance;
+using AttendanceSummary = LanvaRa.Attendance.AttendanceSummary;
 
 namespace LanvaRa.Contacts
 {
@@ -44,7 +45,7 @@ public class Pupils
     {
         EditStudentInformationReadOnly EditStudent = new EditStudentInformationReadOnly();
         EditStudent.Load(new Person(id), DateTime.Now);
-        Student Student = EditStudent.Student;
+        SIMS.Entities.Student Student = EditStudent.Student;
 
         return null;
     }

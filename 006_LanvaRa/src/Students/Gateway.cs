@@ -88,7 +88,7 @@ namespace LanvaRa.Students
             
             // "All" returns the cached list itself rather than a copy, so callers that change it
             // change the gateway's data.
-            if (year == "All")
+            if (year.ToLower() == "all")
             {
                 selection = _students;
             }

@@ -4,7 +4,6 @@ using SIMS.Entities;
 using SIMS.Processes;
 using WelsaNo;
 using System.Xml;
-using WelsaNo.Business;
 
 namespace LanvaRa.Timetable
 {
