@@ -36,5 +36,21 @@ namespace Tests
                 return output;
             }
         }
+
+        /// <summary>Like Program, and gives the program's exit code.</summary>
+        public static int ExitCode(string exe, string arguments, string workingFolder, out string output)
+        {
+            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(Bin, exe) + "\" " + arguments);
+            psi.WorkingDirectory = workingFolder;
+            psi.UseShellExecute = false;
+            psi.RedirectStandardOutput = true;
+            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (Process process = Process.Start(psi))
+            {
+                output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                return process.ExitCode;
+            }
+        }
     }
 }

@@ -115,7 +115,7 @@ namespace Documents
             if (msword != null)
             {
                 msword.Quit();
-                if (msword != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(msword);
+                if (msword != null && System.Runtime.InteropServices.Marshal.IsComObject(msword)) System.Runtime.InteropServices.Marshal.ReleaseComObject(msword);
             }
         }
 

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using LanvaRa.SimsStudent;
-using LanvaRa.SimsStaff;
 
 namespace SIMSExtractorLibrary
 {
@@ -48,218 +46,218 @@ namespace SIMSExtractorLibrary
         private List<string> templateIds = new List<string>();
 
         // group data object members
-        private List<SIMSExtractorLibrary.Classes.Address> addressList = new List<SIMSExtractorLibrary.Classes.Address>();
-        private List<SIMSExtractorLibrary.Classes.NegativeBehaviour> negativeBehaviourList = new List<SIMSExtractorLibrary.Classes.NegativeBehaviour>();
-        private List<SIMSExtractorLibrary.Classes.PositiveBehaviour> positiveBehaviourList = new List<SIMSExtractorLibrary.Classes.PositiveBehaviour>();
+        private List<global::SIMSExtractorLibrary.Classes.Address> addressList = new List<global::SIMSExtractorLibrary.Classes.Address>();
+        private List<global::SIMSExtractorLibrary.Classes.NegativeBehaviour> negativeBehaviourList = new List<global::SIMSExtractorLibrary.Classes.NegativeBehaviour>();
+        private List<global::SIMSExtractorLibrary.Classes.PositiveBehaviour> positiveBehaviourList = new List<global::SIMSExtractorLibrary.Classes.PositiveBehaviour>();
         private List<string> aspectsList = new List<string>();
-        private List<SIMSExtractorLibrary.Classes.PeriodEvent> periodEventsList = new List<SIMSExtractorLibrary.Classes.PeriodEvent>();
-        private List<SIMSExtractorLibrary.Classes.Timetable> timetablesList = new List<SIMSExtractorLibrary.Classes.Timetable>();
-        private List<SIMSExtractorLibrary.Classes.Class> classList = new List<SIMSExtractorLibrary.Classes.Class>();
-        private List<SIMSExtractorLibrary.Classes.Reg> regList = new List<SIMSExtractorLibrary.Classes.Reg>();
-        private List<SIMSExtractorLibrary.Classes.DayEvent> dayEventsList = new List<SIMSExtractorLibrary.Classes.DayEvent>();
-        private List<SIMSExtractorLibrary.Classes.LessonCode> lessonCodesList = new List<SIMSExtractorLibrary.Classes.LessonCode>();
-        private List<SIMSExtractorLibrary.Classes.YearGroup> yearGroupsList = new List<SIMSExtractorLibrary.Classes.YearGroup>();
-        private List<SIMSExtractorLibrary.Classes.YearGroupMember> yearGroupMembersList = new List<SIMSExtractorLibrary.Classes.YearGroupMember>();
+        private List<global::SIMSExtractorLibrary.Classes.PeriodEvent> periodEventsList = new List<global::SIMSExtractorLibrary.Classes.PeriodEvent>();
+        private List<global::SIMSExtractorLibrary.Classes.Timetable> timetablesList = new List<global::SIMSExtractorLibrary.Classes.Timetable>();
+        private List<global::SIMSExtractorLibrary.Classes.Class> classList = new List<global::SIMSExtractorLibrary.Classes.Class>();
+        private List<global::SIMSExtractorLibrary.Classes.Reg> regList = new List<global::SIMSExtractorLibrary.Classes.Reg>();
+        private List<global::SIMSExtractorLibrary.Classes.DayEvent> dayEventsList = new List<global::SIMSExtractorLibrary.Classes.DayEvent>();
+        private List<global::SIMSExtractorLibrary.Classes.LessonCode> lessonCodesList = new List<global::SIMSExtractorLibrary.Classes.LessonCode>();
+        private List<global::SIMSExtractorLibrary.Classes.YearGroup> yearGroupsList = new List<global::SIMSExtractorLibrary.Classes.YearGroup>();
+        private List<global::SIMSExtractorLibrary.Classes.YearGroupMember> yearGroupMembersList = new List<global::SIMSExtractorLibrary.Classes.YearGroupMember>();
        
         private List<LanvaRa.Contacts.Pupil> pupilsList = new List<LanvaRa.Contacts.Pupil>();
         private List<LanvaRa.Contacts.TeachingStaff> teachersList = new List<LanvaRa.Contacts.TeachingStaff>();
         private List<string> employeesList = new List<string>();
 
-        private SIMSExtractorLibrary.Groups.SIMSAttendanceSummary attendanceSummary;
-        private SIMSExtractorLibrary.Groups.SIMSAttendanceLessons attendanceLessons;
-        private SIMSExtractorLibrary.Groups.SIMSAttendanceReg attendanceReg;
-        private SIMSExtractorLibrary.Groups.SIMSPositiveBehaviour behaviour;
-        private SIMSExtractorLibrary.Groups.SIMSClasses classes;
-        private SIMSExtractorLibrary.Groups.SIMSClassPeriod classPeriods;
-        private SIMSExtractorLibrary.Groups.SIMSDayEvents dayEvents;
-        private SIMSExtractorLibrary.Groups.SIMSDiary diary;
-        private SIMSExtractorLibrary.Groups.SIMSGrades grades;
-        private SIMSExtractorLibrary.Groups.SIMSGradesetHistory gradesetHistory;
-        private SIMSExtractorLibrary.Groups.SIMSGradesets gradesets;
-        private SIMSExtractorLibrary.Groups.SIMSInfo info;
-        private SIMSExtractorLibrary.Groups.SIMSLessonCodes lessonCodes;
-        private SIMSExtractorLibrary.Groups.SIMSMembers members;
-        private SIMSExtractorLibrary.Groups.SIMSParents parents;
-        private SIMSExtractorLibrary.Groups.SIMSPeriodEvents periodEvents;
-        private SIMSExtractorLibrary.Groups.SIMSPeriodInstances periodInstances;
-        private SIMSExtractorLibrary.Groups.SIMSPupils pupils;
-        private SIMSExtractorLibrary.Groups.SIMSReg reg;
-        private SIMSExtractorLibrary.Groups.SIMSRooms rooms;
-        private SIMSExtractorLibrary.Groups.SIMSSenNeeds senNeeds;
-        private SIMSExtractorLibrary.Groups.SIMSStaff staff;
-        private SIMSExtractorLibrary.Groups.SIMSSubjects subjects;
-        private SIMSExtractorLibrary.Groups.SIMSTeachers teachers;
-        private SIMSExtractorLibrary.Groups.SIMSTimetableModels timetableModels;
-        private SIMSExtractorLibrary.Groups.SIMSVersion version;
+        private global::SIMSExtractorLibrary.Groups.SIMSAttendanceSummary attendanceSummary;
+        private global::SIMSExtractorLibrary.Groups.SIMSAttendanceLessons attendanceLessons;
+        private global::SIMSExtractorLibrary.Groups.SIMSAttendanceReg attendanceReg;
+        private global::SIMSExtractorLibrary.Groups.SIMSPositiveBehaviour behaviour;
+        private global::SIMSExtractorLibrary.Groups.SIMSClasses classes;
+        private global::SIMSExtractorLibrary.Groups.SIMSClassPeriod classPeriods;
+        private global::SIMSExtractorLibrary.Groups.SIMSDayEvents dayEvents;
+        private global::SIMSExtractorLibrary.Groups.SIMSDiary diary;
+        private global::SIMSExtractorLibrary.Groups.SIMSGrades grades;
+        private global::SIMSExtractorLibrary.Groups.SIMSGradesetHistory gradesetHistory;
+        private global::SIMSExtractorLibrary.Groups.SIMSGradesets gradesets;
+        private global::SIMSExtractorLibrary.Groups.SIMSInfo info;
+        private global::SIMSExtractorLibrary.Groups.SIMSLessonCodes lessonCodes;
+        private global::SIMSExtractorLibrary.Groups.SIMSMembers members;
+        private global::SIMSExtractorLibrary.Groups.SIMSParents parents;
+        private global::SIMSExtractorLibrary.Groups.SIMSPeriodEvents periodEvents;
+        private global::SIMSExtractorLibrary.Groups.SIMSPeriodInstances periodInstances;
+        private global::SIMSExtractorLibrary.Groups.SIMSPupils pupils;
+        private global::SIMSExtractorLibrary.Groups.SIMSReg reg;
+        private global::SIMSExtractorLibrary.Groups.SIMSRooms rooms;
+        private global::SIMSExtractorLibrary.Groups.SIMSSenNeeds senNeeds;
+        private global::SIMSExtractorLibrary.Groups.SIMSStaff staff;
+        private global::SIMSExtractorLibrary.Groups.SIMSSubjects subjects;
+        private global::SIMSExtractorLibrary.Groups.SIMSTeachers teachers;
+        private global::SIMSExtractorLibrary.Groups.SIMSTimetableModels timetableModels;
+        private global::SIMSExtractorLibrary.Groups.SIMSVersion version;
 
-        private SIMSExtractorLibrary.Groups.SIMSTemplates templates;  
+        private global::SIMSExtractorLibrary.Groups.SIMSTemplates templates;  
         
 
-        public SIMSExtractorLibrary.Groups.SIMSAttendanceSummary AttendanceSummary
+        public global::SIMSExtractorLibrary.Groups.SIMSAttendanceSummary AttendanceSummary
         {
             get { return attendanceSummary; }
             set { attendanceSummary = value; }
         }
 
-        public SIMSExtractorLibrary.Groups.SIMSPositiveBehaviour Behaviour
+        public global::SIMSExtractorLibrary.Groups.SIMSPositiveBehaviour Behaviour
         {
             get { return behaviour; }
             set { behaviour = value; }
         }
 
-        public SIMSExtractorLibrary.Groups.SIMSClasses Classes
+        public global::SIMSExtractorLibrary.Groups.SIMSClasses Classes
         {
             get { return classes; }
             set { classes = value; }
         }
 
-        public SIMSExtractorLibrary.Groups.SIMSClassPeriod ClassPeriods
+        public global::SIMSExtractorLibrary.Groups.SIMSClassPeriod ClassPeriods
         {
             get { return classPeriods; }
             set { classPeriods = value; }
         }
 
-        public SIMSExtractorLibrary.Groups.SIMSDayEvents DayEvents
+        public global::SIMSExtractorLibrary.Groups.SIMSDayEvents DayEvents
         {
             get { return dayEvents; }
             set { dayEvents = value; }
         }
 
-        public SIMSExtractorLibrary.Groups.SIMSDiary Diary
+        public global::SIMSExtractorLibrary.Groups.SIMSDiary Diary
         {
             get { return diary; }
             set { diary = value; }
         }
 
-        public SIMSExtractorLibrary.Groups.SIMSGrades Grades
+        public global::SIMSExtractorLibrary.Groups.SIMSGrades Grades
         {
             get { return grades; }
             set { grades = value; }
         }
 
-        public SIMSExtractorLibrary.Groups.SIMSGradesetHistory GradesetHistory
+        public global::SIMSExtractorLibrary.Groups.SIMSGradesetHistory GradesetHistory
         {
             get { return gradesetHistory; }
             set { gradesetHistory = value; }
         }
 
-        public SIMSExtractorLibrary.Groups.SIMSGradesets Gradesets
+        public global::SIMSExtractorLibrary.Groups.SIMSGradesets Gradesets
         {
             get { return gradesets; }
             set { gradesets = value; }
         }
 
-        public SIMSExtractorLibrary.Groups.SIMSInfo Info
+        public global::SIMSExtractorLibrary.Groups.SIMSInfo Info
         {
             get { return info; }
             set { info = value; }
         }
 
-        public SIMSExtractorLibrary.Groups.SIMSLessonCodes LessonCodes
+        public global::SIMSExtractorLibrary.Groups.SIMSLessonCodes LessonCodes
         {
             get { return lessonCodes; }
             set { lessonCodes = value; }
         }
 
-        public SIMSExtractorLibrary.Groups.SIMSMembers Members
+        public global::SIMSExtractorLibrary.Groups.SIMSMembers Members
         {
             get { return members; }
             set { members = value; }
         }
 
-        public SIMSExtractorLibrary.Groups.SIMSParents Parents
+        public global::SIMSExtractorLibrary.Groups.SIMSParents Parents
         {
             get { return parents; }
             set { parents = value; }
         }
 
-        public SIMSExtractorLibrary.Groups.SIMSPeriodEvents PeriodEvents
+        public global::SIMSExtractorLibrary.Groups.SIMSPeriodEvents PeriodEvents
         {
             get { return periodEvents; }
             set { periodEvents = value; }
         }
 
-        public SIMSExtractorLibrary.Groups.SIMSPeriodInstances PeriodInstances
+        public global::SIMSExtractorLibrary.Groups.SIMSPeriodInstances PeriodInstances
         {
             get { return periodInstances; }
             set { periodInstances = value; }
         }
 
-        public SIMSExtractorLibrary.Groups.SIMSPupils Pupils
+        public global::SIMSExtractorLibrary.Groups.SIMSPupils Pupils
         {
             get { return pupils; }
             set { pupils = value; }
         }
 
-        public SIMSExtractorLibrary.Groups.SIMSReg Reg
+        public global::SIMSExtractorLibrary.Groups.SIMSReg Reg
         {
             get { return reg; }
             set { reg = value; }
         }
 
-        public SIMSExtractorLibrary.Groups.SIMSRooms Rooms
+        public global::SIMSExtractorLibrary.Groups.SIMSRooms Rooms
         {
             get { return rooms; }
             set { rooms = value; }
         }
 
-        public SIMSExtractorLibrary.Groups.SIMSSenNeeds SenNeeds
+        public global::SIMSExtractorLibrary.Groups.SIMSSenNeeds SenNeeds
         {
             get { return senNeeds; }
             set { senNeeds = value; }
         }
 
-        public SIMSExtractorLibrary.Groups.SIMSStaff Staff
+        public global::SIMSExtractorLibrary.Groups.SIMSStaff Staff
         {
             get { return staff; }
             set { staff = value; }
         }
 
-        public SIMSExtractorLibrary.Groups.SIMSSubjects Subjects
+        public global::SIMSExtractorLibrary.Groups.SIMSSubjects Subjects
         {
             get { return subjects; }
             set { subjects = value; }
         }
 
-        public SIMSExtractorLibrary.Groups.SIMSTeachers Teachers
+        public global::SIMSExtractorLibrary.Groups.SIMSTeachers Teachers
         {
             get { return teachers; }
             set { teachers = value; }
         }
 
-        public SIMSExtractorLibrary.Groups.SIMSTimetableModels TimetableModels
+        public global::SIMSExtractorLibrary.Groups.SIMSTimetableModels TimetableModels
         {
             get { return timetableModels; }
             set { timetableModels = value; }
         }
 
-        public SIMSExtractorLibrary.Groups.SIMSVersion Version
+        public global::SIMSExtractorLibrary.Groups.SIMSVersion Version
         {
             get { return version; }
             set { version = value; }
         }
 
-        public SIMSExtractorLibrary.Groups.SIMSResultSets Resultsets
+        public global::SIMSExtractorLibrary.Groups.SIMSResultSets Resultsets
         {
             get { return resultsets; }
             set { resultsets = value; }
         }
 
-        public SIMSExtractorLibrary.Groups.SIMSMarksheets Marksheets
+        public global::SIMSExtractorLibrary.Groups.SIMSMarksheets Marksheets
         {
             get { return marksheets; }
             set { marksheets = value; }
         }
 
-        public SIMSExtractorLibrary.Groups.SIMSTemplates Templates
+        public global::SIMSExtractorLibrary.Groups.SIMSTemplates Templates
         {
             get { return templates; }
             set { templates = value; }
         }
 
 
-        private SIMSExtractorLibrary.Groups.SIMSResultSets resultsets;
-        private SIMSExtractorLibrary.Groups.SIMSMarksheets marksheets;
+        private global::SIMSExtractorLibrary.Groups.SIMSResultSets resultsets;
+        private global::SIMSExtractorLibrary.Groups.SIMSMarksheets marksheets;
 
         private Global()
         { 
@@ -436,21 +434,21 @@ namespace SIMSExtractorLibrary
         #endregion
         #region Global Data Object Members
         //get and set methods for addressList list object
-        public List<SIMSExtractorLibrary.Classes.Address> AddressList
+        public List<global::SIMSExtractorLibrary.Classes.Address> AddressList
         {
             get { return addressList; }
             set { addressList = value; }
         }
 
         //get and set methods for negativeBehaviourList list object
-        public List<SIMSExtractorLibrary.Classes.NegativeBehaviour> NegativeBehaviourList
+        public List<global::SIMSExtractorLibrary.Classes.NegativeBehaviour> NegativeBehaviourList
         {
             get { return negativeBehaviourList; }
             set { negativeBehaviourList = value; }
         }
 
         //get and set methods for positiveBehaviourList list object
-        public List<SIMSExtractorLibrary.Classes.PositiveBehaviour> PositiveBehaviourList
+        public List<global::SIMSExtractorLibrary.Classes.PositiveBehaviour> PositiveBehaviourList
         {
             get { return positiveBehaviourList; }
             set { positiveBehaviourList = value; }
@@ -465,7 +463,7 @@ namespace SIMSExtractorLibrary
 
         //get and set methods for classList list object
         //This will be used by groups and marksheet people for different extractors
-        public List<SIMSExtractorLibrary.Classes.Class> ClassList
+        public List<global::SIMSExtractorLibrary.Classes.Class> ClassList
         {
             get { return classList; }
             set { classList = value; }
@@ -473,7 +471,7 @@ namespace SIMSExtractorLibrary
 
         //get and set methods for regList list object
         //This will be used by groups and marksheet people for different extractors
-        public List<SIMSExtractorLibrary.Classes.Reg> RegList
+        public List<global::SIMSExtractorLibrary.Classes.Reg> RegList
         {
             get { return regList; }
             set { regList = value; }
@@ -481,7 +479,7 @@ namespace SIMSExtractorLibrary
 
         //get and set methods for periodEventsList list object
         //This will be used by groups and marksheet people for different extractors
-        public List<SIMSExtractorLibrary.Classes.PeriodEvent> PeriodEventsList
+        public List<global::SIMSExtractorLibrary.Classes.PeriodEvent> PeriodEventsList
         {
             get { return periodEventsList; }
             set { periodEventsList = value; }
@@ -489,7 +487,7 @@ namespace SIMSExtractorLibrary
 
         //get and set methods for timetablesList list object
         //This will be used by groups and marksheet people for different extractors
-        public List<SIMSExtractorLibrary.Classes.Timetable> TimetablesList
+        public List<global::SIMSExtractorLibrary.Classes.Timetable> TimetablesList
         {
             get { return timetablesList; }
             set { timetablesList = value; }
@@ -497,7 +495,7 @@ namespace SIMSExtractorLibrary
 
         //get and set methods for dayEventsList list object
         //This will be used by groups and marksheet people for different extractors
-        public List<SIMSExtractorLibrary.Classes.DayEvent> DayEventsList
+        public List<global::SIMSExtractorLibrary.Classes.DayEvent> DayEventsList
         {
             get { return dayEventsList; }
             set { dayEventsList = value; }
@@ -505,7 +503,7 @@ namespace SIMSExtractorLibrary
         
         //get and set methods for lessonCodes list object
         //This will be used by groups and marksheet people for different extractors
-        public List<SIMSExtractorLibrary.Classes.LessonCode> LessonCodesList
+        public List<global::SIMSExtractorLibrary.Classes.LessonCode> LessonCodesList
         {
             get { return lessonCodesList; }
             set { lessonCodesList = value; }
@@ -513,7 +511,7 @@ namespace SIMSExtractorLibrary
         
         //get and set methods for yearGroupsList list object
         //This will be used by groups and marksheet people for different extractors
-        public List<SIMSExtractorLibrary.Classes.YearGroup> YearGroupsList
+        public List<global::SIMSExtractorLibrary.Classes.YearGroup> YearGroupsList
         {
             get { return yearGroupsList; }
             set { yearGroupsList = value; }
@@ -521,7 +519,7 @@ namespace SIMSExtractorLibrary
         
         //get and set methods for yearGroupMembersList list object
         //This will be used by groups and marksheet people for different extractors
-        public List<SIMSExtractorLibrary.Classes.YearGroupMember> YearGroupMembersList
+        public List<global::SIMSExtractorLibrary.Classes.YearGroupMember> YearGroupMembersList
         {
             get { return yearGroupMembersList; }
             set { yearGroupMembersList = value; }
@@ -555,13 +553,13 @@ namespace SIMSExtractorLibrary
         #region Common Report Methods to Run and write to Log
         //Run Report test function
         //To check expected number of columns are returned and to check permissions
-        public void RunReportTest(int columnsCount, List<string[]> reportTest, SIMSExtractorLibrary.SIMSExceptions.SIMSPermissions simsPermissions)
+        public void RunReportTest(int columnsCount, List<string[]> reportTest, global::SIMSExtractorLibrary.SIMSExceptions.SIMSPermissions simsPermissions)
         {
             try
             {
                 if ((reportTest.Count > 0) && (reportTest[0].Length != columnsCount))
                 {
-                    SIMSExtractorLibrary.SIMSExceptions.MissingPermissions missingPermissions = new SIMSExtractorLibrary.SIMSExceptions.MissingPermissions();
+                    global::SIMSExtractorLibrary.SIMSExceptions.MissingPermissions missingPermissions = new global::SIMSExtractorLibrary.SIMSExceptions.MissingPermissions();
                     missingPermissions.SIMSPermissions = simsPermissions;
                     // The exception is thrown and caught within this method, so callers only see
                     // it in the debug output when debug mode is on, and it never reaches them.

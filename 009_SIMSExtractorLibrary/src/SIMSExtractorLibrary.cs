@@ -19,8 +19,8 @@ namespace SIMSExtractorLibrary
         protected override bool PreRequirements()
         {
             MISExtractor.Global.Get().WriteToLog("Extractor Version: " + Global.Get().VersionNumber);
-            // SIMS library debug output goes to the shared debug writer.
-            LanvaRa.Global.Get().DebugMessage += new LanvaRa.Global.DebugMessageHandler(Global.Get().WriteToDebug);
+            // SIMS library debug output (a connect.ini swap or restore that failed) goes to the log.
+            LanvaRa.Global.Get().DebugMessage += new LanvaRa.Global.DebugMessageHandler(MISExtractor.Global.Get().WriteToLog);
             
             // set truck variables
             LanvaRa.Global.Get().SIMSUser.Username = MISExtractor.Global.Get().UserID;

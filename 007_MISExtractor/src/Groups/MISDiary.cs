@@ -7,8 +7,8 @@ namespace MISExtractor.Groups
         protected const string DESCRIPTION = "Class_Group_Code";
         protected const string EVENT_TYPE = "Lecturer1";
         protected const string CATEGORY = "Lecturer2";
-        protected const string START_DATE = "Lecturer2";
-        protected const string END_DATE = "Lecturer2";
+        protected const string START_DATE = "Start_Date";
+        protected const string END_DATE = "End_Date";
 
         public MISDiary()
             : base("DtDiary", "Diary")

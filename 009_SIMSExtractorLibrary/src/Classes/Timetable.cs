@@ -1,5 +1,4 @@
 using System;
-using FrogDevelopmentLibrary;
 using System.Data.OleDb;
 using SIMSExtractorLibrary.SIMSExceptions;
 

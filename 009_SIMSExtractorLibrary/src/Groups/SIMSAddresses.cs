@@ -4,7 +4,6 @@ using MISExtractor.Groups;
 using System.Data.SqlClient;
 using LanvaRa.Contacts;
 using System.Data;
-using FrogDevelopmentLibrary;
 using LanvaRa;
 
 namespace SIMSExtractorLibrary.Groups
@@ -23,7 +22,7 @@ namespace SIMSExtractorLibrary.Groups
             {
                 DataRow row;
                 //Populate the groupTable from API
-                foreach (SIMSExtractorLibrary.Classes.Address value in Global.Get().AddressList)
+                foreach (global::SIMSExtractorLibrary.Classes.Address value in Global.Get().AddressList)
                 {
                     row = groupTable.NewRow();
 

@@ -5,9 +5,8 @@ using MISExtractor.Groups;
 using System.Data.SqlClient;
 using LanvaRa.Contacts;
 using System.Data;
-using FrogDevelopmentLibrary;
 using LanvaRa;
-using SIMSExtractorLibrary.Exceptions;
+using SIMSExtractorLibrary.SIMSExceptions;
 using LanvaRa.Attendance;
 
 namespace SIMSExtractorLibrary.Groups

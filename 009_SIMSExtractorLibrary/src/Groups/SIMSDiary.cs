@@ -21,7 +21,7 @@ namespace SIMSExtractorLibrary.Groups
         
 
         #region Private Class Members
-        private SIMSExtractorLibrary.SIMSExceptions.SIMSPermissions simsPermissions;
+        private global::SIMSExtractorLibrary.SIMSExceptions.SIMSPermissions simsPermissions;
         #endregion
 
         
@@ -44,8 +44,8 @@ namespace SIMSExtractorLibrary.Groups
                     dr["Class_Group_Code"] = s[2];
                     dr["Lecturer1"] = s[3];
                     dr["Lecturer2"] = s[4];
-                    dr["Lecturer2"] = s[5];
-                    dr["Lecturer2"] = s[6];
+                    dr[START_DATE] = s[5];
+                    dr[END_DATE] = s[6];
                     // Only rows dated after the academic year start are written. A date that
                     // cannot be parsed throws, and the catch below then ends the whole loop rather
                     // than skipping one row.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using MISExtractor.Groups;
 using LanvaRa;
-using LanvaRa.DataWarehouse;
 using LanvaRa.Contacts;
 using WelsaNo;
 using SIMSExtractorLibrary.SIMSExceptions;

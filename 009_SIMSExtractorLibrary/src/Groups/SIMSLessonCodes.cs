@@ -21,8 +21,8 @@ namespace SIMSExtractorLibrary.Groups
             WriteConsoleStart();
             try
             {
-                List<LessonCode> sims_lesson_Codes = Lessons.Get().GetLessonCodes();
-                foreach (LessonCode l in sims_lesson_Codes)
+                List<LanvaRa.Timetable.LessonCode> sims_lesson_Codes = Lessons.Get().GetLessonCodes();
+                foreach (LanvaRa.Timetable.LessonCode l in sims_lesson_Codes)
                 {
                     Classes.LessonCode lc = new Classes.LessonCode();
                     lc.Mark = l.Mark.ToString();
@@ -56,7 +56,7 @@ namespace SIMSExtractorLibrary.Groups
         /// </summary>
         public override int RunTest()
         {
-            List<LessonCode> sims_lesson_Codes = Lessons.Get().GetLessonCodes();
+            List<LanvaRa.Timetable.LessonCode> sims_lesson_Codes = Lessons.Get().GetLessonCodes();
             return sims_lesson_Codes.Count;
         }
 
@@ -65,7 +65,7 @@ namespace SIMSExtractorLibrary.Groups
             WriteToDebug("Extracting Lesson Codes: ");
             try
             {
-                List<LessonCode> simsLessonCodes = Lessons.Get().GetLessonCodes();
+                List<LanvaRa.Timetable.LessonCode> simsLessonCodes = Lessons.Get().GetLessonCodes();
 
                 WriteToDebug("Total: " + simsLessonCodes.Count);
             }

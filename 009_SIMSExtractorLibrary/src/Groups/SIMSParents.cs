@@ -39,10 +39,11 @@ namespace SIMSExtractorLibrary.Groups
        
             #region HACK TO UPDATE MAIN DATE
 
-            // The report parameter file is rewritten with the current time so that the report runs
-            // as of now; it must exist in the working folder.
+            // The report's parameter file, the one RunReport passes (PARAMS_<report>.xml in the install
+            // folder), is rewritten with the current time so that the report runs as of now.
+            string paramsFile = WelsaNo.Application.Get().GetInstallationPath(WelsaNo.Applications.SIMSExtractor) + "PARAMS_" + (pre_parents ? "DtPreParents" : groupTable.TableName) + ".xml";
             XmlDocument doc_TT = new XmlDocument();
-            doc_TT.Load("PARAMS_dtParents.xml");
+            doc_TT.Load(paramsFile);
 
             XmlNode node_names_Date = doc_TT.SelectSingleNode("ReportParameters")
                 .SelectSingleNode("Parameter")
@@ -52,7 +53,7 @@ namespace SIMSExtractorLibrary.Groups
             // The "s" format gives a sortable date-time, for example 2024-03-01T09:30:00.
             node_names_Date.InnerXml = DateTime.Now.ToString("s");
 
-            doc_TT.Save("PARAMS_dtParents.xml");
+            doc_TT.Save(paramsFile);
             #endregion
 
             string parentID = string.Empty;

@@ -91,7 +91,7 @@ namespace SIMSExtractorLibrary.Groups
                             {
                                 // In merge mode a teacher missing from the map gives an empty
                                 // StaffID instead of stopping the run.
-                                teacherRef = Global.Get().TeacherMergeIds[pb.StaffID.ToString()].ToString();
+                                teacherRef = Global.Get().TeacherMergeIds[pb.StaffID].ToString();
                             }
                             catch
                             {

@@ -2,9 +2,7 @@ using MISExtractor;
 using MISExtractor.Groups;
 using System.Data.SqlClient;
 using LanvaRa.Contacts;
-using FrogDevelopmentLibrary;
 using LanvaRa;
-using SIMSExtractorLibrary.Exceptions;
 using SIMSExtractorLibrary.SIMSExceptions;
 using LanvaRa.Assessment;
 

@@ -5,7 +5,6 @@ using MISExtractor.Groups;
 using System.Data.SqlClient;
 using LanvaRa.Contacts;
 using System.Data;
-using FrogDevelopmentLibrary;
 using LanvaRa;
 using SIMSExtractorLibrary.SIMSExceptions;
 using WelsaNo;

@@ -36,10 +36,10 @@ namespace SIMSExtractorLibrary.Groups
                     {
                         if (MISExtractor.Global.Get().Merge)
                         {
-                            // The merge map is keyed by the string form of the staff id and maps
-                            // to the bare NI number. A duplicate id makes Add throw, and the catch
-                            // below then ends the whole extract.
-                            Global.Get().TeacherMergeIds.Add(other.Id.ToString(), other.NINumber);
+                            // The merge map is keyed by the staff id, as teachers are, and maps to
+                            // the staff reference below. A duplicate id makes Add throw, and the
+                            // catch below then ends the whole extract.
+                            Global.Get().TeacherMergeIds.Add(other.Id, WelsaNo.School.Get().SchoolReference() + other.NINumber);
 
                             // When merging, the staff reference is built from school reference
                             // plus NI number. A person with the same NI number in two schools

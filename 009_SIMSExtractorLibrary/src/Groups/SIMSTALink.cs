@@ -5,9 +5,7 @@ using MISExtractor.Groups;
 using System.Data.SqlClient;
 using LanvaRa.Contacts;
 using System.Data;
-using FrogDevelopmentLibrary;
 using LanvaRa;
-using SIMSExtractorLibrary.Exceptions;
 using SIMSExtractorLibrary.SIMSExceptions;
 using WelsaNo;
 

@@ -18,7 +18,7 @@ namespace SIMSExtractorLibrary.Groups
         }
 
         #region Private Class Members
-        private SIMSExtractorLibrary.SIMSExceptions.SIMSPermissions simsPermissions;
+        private global::SIMSExtractorLibrary.SIMSExceptions.SIMSPermissions simsPermissions;
         #endregion
         #region Overridable methods
 

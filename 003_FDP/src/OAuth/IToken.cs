@@ -1,0 +1,8 @@
+namespace FDP.OAuth
+{
+    public interface IToken
+    {
+        string TokenValue { get; }
+        string TokenSecret { get; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace LanroMex.OAuth
+{
+    public enum HttpMethod
+    {
+        GET,
+        POST
+    }
+}

@@ -1,0 +1,11 @@
+using LanroMex.Api.Request.Objects;
+
+namespace LanroMex.Fdp.Request.Objects.Calendar
+{
+    /// <summary>
+    /// Request data for CreateEvent; it sends no fields.
+    /// </summary>
+    public class CreateEvent : Base
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using LanroMex.Api.Request.Objects;
+
+namespace LanroMex.Fdp.Request.Objects.Friends
+{
+    /// <summary>
+    /// Request data for GetFriends; it sends no fields.
+    /// </summary>
+    public class GetFriends : Base
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using LanroMex.Api.Request.Objects;
+
+namespace LanroMex.Fdp.Request.Objects.Friends
+{
+    /// <summary>
+    /// Request data for Remove; it sends no fields.
+    /// </summary>
+    public class Remove : Base
+    {
+    }
+}

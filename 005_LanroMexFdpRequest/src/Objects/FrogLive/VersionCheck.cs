@@ -1,0 +1,11 @@
+using LanroMex.Api.Request.Objects;
+
+namespace LanroMex.Fdp.Request.Objects.FrogLive
+{
+    /// <summary>
+    /// Request data for VersionCheck; it sends no fields.
+    /// </summary>
+    public class VersionCheck : Base
+    {
+    }
+}
