@@ -28,9 +28,8 @@ namespace SIMSExtractorApp
             if (!WelsaNo.FrogServer.Get().ValidateParentalEngagement(MISExtractor.Global.Get().FrogServer))
             {
                 MessageBox.Show("PEP License Required");
-                // Close does not return from this handler, so the checks below still run after a
-                // failed licence check.
                 this.Close();
+                return;
             }
 
             bool IsAuth = false;

@@ -106,7 +106,13 @@ namespace SIMSExtractorApp
 
         private void btnTokenLogin_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start(FDP.OAuth.Consumer.BuildUserAuthorizationURL(server + "/app/login", request_token));
+            string url = FDP.OAuth.Consumer.BuildUserAuthorizationURL(server + "/app/login", request_token);
+            // Mono (6.8) does not hand a URL on to the desktop's browser (Process.Start throws): on Linux
+            // xdg-open opens it.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                System.Diagnostics.Process.Start("xdg-open", "\"" + url + "\"");
+            else
+                System.Diagnostics.Process.Start(url);
         }
 
 

@@ -21,15 +21,15 @@ namespace SIMSExtractorApp
             InitializeComponent();
 
             //check all data if already setup
-            this.chkHomeEmail.Checked = Global.Get().RetrieveParentsHomeEmail;
+            this.chkHomeEmail.Checked = global::MISExtractor.Global.Get().RetrieveParentsHomeEmail;
             // Only these five optional fields are loaded and saved; the identity boxes are fixed
             // as checked and disabled in the designer.
-            this.chkWorkEmail.Checked = Global.Get().RetrieveParentsWorkEmail;
-            this.chkHomeTel.Checked = Global.Get().RetrieveParentsHomeTel;
+            this.chkWorkEmail.Checked = global::MISExtractor.Global.Get().RetrieveParentsWorkEmail;
+            this.chkHomeTel.Checked = global::MISExtractor.Global.Get().RetrieveParentsHomeTel;
             // The box labelled Work Telephone is chkMainTel and maps to RetrieveParentsMainTel, so
             // keep both names paired when editing.
-            this.chkMainTel.Checked = Global.Get().RetrieveParentsMainTel;
-            this.chkMobile.Checked = Global.Get().RetrieveParentsMobile;
+            this.chkMainTel.Checked = global::MISExtractor.Global.Get().RetrieveParentsMainTel;
+            this.chkMobile.Checked = global::MISExtractor.Global.Get().RetrieveParentsMobile;
         }
 
         #endregion
@@ -44,12 +44,12 @@ namespace SIMSExtractorApp
         private void btnSave_Click(object sender, EventArgs e)
         {
             //store all setting values
-            Global.Get().RetrieveParentsHomeEmail = this.chkHomeEmail.Checked;
-            Global.Get().RetrieveParentsWorkEmail = this.chkWorkEmail.Checked;
-            Global.Get().RetrieveParentsHomeTel = this.chkHomeTel.Checked;
+            global::MISExtractor.Global.Get().RetrieveParentsHomeEmail = this.chkHomeEmail.Checked;
+            global::MISExtractor.Global.Get().RetrieveParentsWorkEmail = this.chkWorkEmail.Checked;
+            global::MISExtractor.Global.Get().RetrieveParentsHomeTel = this.chkHomeTel.Checked;
             // Keep each setting written from the same box it was loaded into.
-            Global.Get().RetrieveParentsMainTel = this.chkMainTel.Checked;
-            Global.Get().RetrieveParentsMobile = this.chkMobile.Checked;
+            global::MISExtractor.Global.Get().RetrieveParentsMainTel = this.chkMainTel.Checked;
+            global::MISExtractor.Global.Get().RetrieveParentsMobile = this.chkMobile.Checked;
 
             //close form
             this.Hide();

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using System.Xml.Serialization;
-using FrogDevelopmentLibrary;
 
 namespace SIMSExtractorApp
 {
