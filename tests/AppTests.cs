@@ -217,6 +217,13 @@ namespace Tests
                 config = XElement.Load(Path.Combine(school.Install, "config.xml"));
                 Assert.Equal("", config.Element("OAuthPublic").Value.Trim());
                 Assert.Equal("", config.Element("OAuthPrivate").Value.Trim());
+
+                // Reset while the server can't be reached: the error is shown, the keys are cleared.
+                settings.OAuthPublicKey = "saved";
+                form.GetType().GetField("server", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, "http://localhost:1");
+                Assert.Single(Answering(() => Call(form, "lnkReset_LinkClicked", null, null)));
+                Assert.True(Field<Panel>(form, "pnlTokenRequired").Visible);
+                Assert.Equal("", settings.OAuthPublicKey);
             }
         }
 

@@ -154,6 +154,7 @@ namespace SIMSExtractorApp
             Size s = new Size(20, 15);
             Rectangle r = new Rectangle(loc, s);
             g.DrawRectangle(p, r);
+            p.Dispose();
         }
 
         public void AddDependent(SIMSGroupInstallation simsGroupInstallation)

@@ -47,8 +47,8 @@ namespace SIMSExtractorApp
                     URI = "http://" + MISExtractor.Global.Get().FrogServer;
                 }
                 SimsConsumer.ObtainUnauthorizedRequestToken(URI + "/api/1/oauth1.php/request-token", URI + "/");
-                // The access token is built when either key is present, not only when both are.
-                if (!String.IsNullOrEmpty(MISExtractor.Global.Get().OAuthPrivateKey) || !String.IsNullOrEmpty(MISExtractor.Global.Get().OAuthPublicKey))
+                // The access token is built only when both keys are present.
+                if (!String.IsNullOrEmpty(MISExtractor.Global.Get().OAuthPrivateKey) && !String.IsNullOrEmpty(MISExtractor.Global.Get().OAuthPublicKey))
                 {
                     FDP.OAuth.AccessToken TokenSims = new FDP.OAuth.AccessToken(MISExtractor.Global.Get().OAuthPublicKey, MISExtractor.Global.Get().OAuthPrivateKey);
                     // Nothing else uses the server object. The only effect is that IsAuth is set

@@ -41,9 +41,9 @@ namespace SIMSExtractorApp
             {
                 TestConsumer();
 
-                // Either saved key being non-empty counts as already authorised; the keys are not
+                // Both saved keys being non-empty counts as already authorised; the keys are not
                 // checked against the server here.
-                if (!string.IsNullOrEmpty(MISExtractor.Global.Get().OAuthPrivateKey) || !string.IsNullOrEmpty(MISExtractor.Global.Get().OAuthPublicKey))
+                if (!string.IsNullOrEmpty(MISExtractor.Global.Get().OAuthPrivateKey) && !string.IsNullOrEmpty(MISExtractor.Global.Get().OAuthPublicKey))
                 {
                     FDP.OAuth.AccessToken testToken = new FDP.OAuth.AccessToken(MISExtractor.Global.Get().OAuthPublicKey, MISExtractor.Global.Get().OAuthPrivateKey);
                     FDP.Server s = new FDP.Server(MISExtractor.Global.Get().FrogServer, consumer, testToken);
@@ -142,8 +142,16 @@ namespace SIMSExtractorApp
         private void lnkReset_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             // Gets a new request token before the saved keys are cleared, so the next login uses a
-            // token that has not been used before.
-            request_token = consumer.ObtainUnauthorizedRequestToken(server + "/api/1/oauth1.php/request-token", server + "/");
+            // token that has not been used before; when the server can't give one, the error is shown
+            // and the keys are cleared all the same.
+            try
+            {
+                request_token = consumer.ObtainUnauthorizedRequestToken(server + "/api/1/oauth1.php/request-token", server + "/");
+            }
+            catch (Exception exc)
+            {
+                System.Windows.Forms.MessageBox.Show(exc.Message);
+            }
 
             txtAuthorisationCode.Text = string.Empty;
 

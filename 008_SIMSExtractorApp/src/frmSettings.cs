@@ -774,6 +774,7 @@ namespace SIMSExtractorApp
             // cb_negBehFrom
             // 
             this.cb_negBehFrom.FormattingEnabled = true;
+            this.cb_negBehFrom.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cb_negBehFrom.Items.AddRange(new object[] {
             "All",
             "1 Week",
@@ -798,6 +799,7 @@ namespace SIMSExtractorApp
             // cb_posBehFrom
             // 
             this.cb_posBehFrom.FormattingEnabled = true;
+            this.cb_posBehFrom.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cb_posBehFrom.Items.AddRange(new object[] {
             "All",
             "1 Week",
