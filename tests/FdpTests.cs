@@ -34,19 +34,26 @@ namespace Tests
             FrogStandIn.Ensure();
             FDP.Server server = new FDP.Server("localhost", new Consumer("k", "s"), new AccessToken("t", "ts"));
 
-            FDP.FDPException e = Assert.Throws<FDP.FDPException>(() => server.Users().GetByExternalId("s0/0/nobody"));
+            string nobody = "s0/0/nobody" + Guid.NewGuid().ToString("N");
+            FDP.FDPException e = Assert.Throws<FDP.FDPException>(() => server.Users().GetByExternalId(nobody));
             Assert.Equal("3", e.Code);
 
             FDP.Document document = new FDP.Document();
             document.ExternalId = "1";
             document.CategoryName = "Reports";
             document.User = new FDP.User();
-            document.User.Uuid = "no-such-uuid";
+            document.User.Uuid = "no-such-uuid-" + Guid.NewGuid().ToString("N");
             string file = Path.Combine(Run.NewFolder(), "a.pdf");
             File.WriteAllText(file, "%PDF-1.4");
+            // The plain-form check (a Set call) keeps the status code too; both go over https.
+            e = Assert.Throws<FDP.FDPException>(() => server.Documents().ImportCheck(document, file));
+            Assert.Equal("3", e.Code);
+            string requests = File.ReadAllText(Path.Combine(FrogStandIn.Ensure(), "requests.log"));
+            Assert.Contains("https GET /api/1/ -> 200 code 3 User not found: " + nobody, requests);
+            Assert.Contains("https POST /api/1/ -> 200 code 3 Unknown user: " + document.User.Uuid, requests);
             Exception x = Assert.ThrowsAny<Exception>(() => server.Documents().ImportNew(document, file, "a.pdf",
                 new LanroMex.Fdp.Server("https://localhost", new WebProxy(), new LanroMex.OAuth.OAuth1.Consumer("k", "s"), new LanroMex.OAuth.OAuth1.AccessToken("t", "ts"))));
-            Assert.Equal("Unknown user: no-such-uuid", x.Message);
+            Assert.Equal("Unknown user: " + document.User.Uuid, x.Message);
         }
     }
 

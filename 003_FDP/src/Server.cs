@@ -38,10 +38,11 @@ namespace FDP
             // Adds to the caller's list, so reusing a list adds fmt and method again.
             paramaters.Add(new Parameter("fmt", "Xml"));
             paramaters.Add(new Parameter("method", method));
-            // Always uses plain http, and the host is passed as the realm.
-            HttpWebResponse response = consumer.AccessProtectedResource(accessToken, "http://" + url + "/api/1/", "GET", url, paramaters.ToArray());
-            StreamReader reader = new StreamReader(response.GetResponseStream());
-            string rsltString = reader.ReadToEnd();
+            // https unless ssl is off, and the host is passed as the realm.
+            string rsltString;
+            using (HttpWebResponse response = consumer.AccessProtectedResource(accessToken, (ssl ? "https://" : "http://") + url + "/api/1/", "GET", url, paramaters.ToArray()))
+            using (StreamReader reader = new StreamReader(response.GetResponseStream()))
+                rsltString = reader.ReadToEnd();
             XmlDocument xmlDoc = new XmlDocument();
             // Turns off external entity and DTD resolution while parsing the reply.
             xmlDoc.XmlResolver = null;
@@ -63,8 +64,8 @@ namespace FDP
 
         internal XmlDocument Set(string method, List<Parameter> paramaters, List<UploadFile> files)
         {
-            // Without an explicit flag, requests go over plain http.
-            return Set(method, paramaters, files, false);
+            // Without an explicit flag, the server's ssl setting applies.
+            return Set(method, paramaters, files, ssl);
         }
 
         internal XmlDocument Set(string method, List<Parameter> paramaters, List<UploadFile> files, bool ssl)
@@ -96,7 +97,9 @@ namespace FDP
 
             try
             {
-                rsltString = new StreamReader(response.GetResponseStream()).ReadToEnd();
+                using (response)
+                using (StreamReader reader = new StreamReader(response.GetResponseStream()))
+                    rsltString = reader.ReadToEnd();
 
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.XmlResolver = null;
@@ -110,8 +113,9 @@ namespace FDP
             }
             catch (System.Exception x)
             {
-                // Every failure, including FDPException, is rethrown as a plain Exception with
-                // only the message, so the Code is lost.
+                // An FDPException keeps its Code; any other failure is rethrown as a plain
+                // Exception with only the message.
+                if (x is FDPException) throw;
                 throw new System.Exception(x.Message);
             }
         }
