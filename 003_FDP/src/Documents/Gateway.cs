@@ -99,9 +99,8 @@ namespace FDP.Documents
             TimeSpan span = document.LastModified - new DateTime(1970, 1, 1);
             double span_seconds = span.TotalSeconds;
 
-            // Formatted with the current culture, so a fractional value can contain a comma
-            // instead of a dot.
-            Parameter creation_date = new Parameter("creation_date", span_seconds.ToString());
+            // Formatted with the invariant culture, so a fractional value keeps a dot.
+            Parameter creation_date = new Parameter("creation_date", span_seconds.ToString(System.Globalization.CultureInfo.InvariantCulture));
             paramaters.Add(creation_date);
 
             // The log is appended before the request is sent, so a failed import is still logged.
@@ -140,7 +139,7 @@ namespace FDP.Documents
             TimeSpan span = document.LastModified - new DateTime(1970, 1, 1);
             double span_seconds = span.TotalSeconds;
 
-            Parameter creation_date = new Parameter("creation_date", span_seconds.ToString());
+            Parameter creation_date = new Parameter("creation_date", span_seconds.ToString(System.Globalization.CultureInfo.InvariantCulture));
             paramaters.Add(creation_date);
 
             using (TextWriter tw = new StreamWriter("documents.log", true))
@@ -177,7 +176,7 @@ namespace FDP.Documents
             TimeSpan span = document.LastModified - new DateTime(1970, 1, 1);
             double span_seconds = span.TotalSeconds;
 
-            Parameter creation_date = new Parameter("creation_date", span_seconds.ToString());
+            Parameter creation_date = new Parameter("creation_date", span_seconds.ToString(System.Globalization.CultureInfo.InvariantCulture));
             paramaters.Add(creation_date);
 
             XmlDocument doc = server.Set("imports.documents.import", paramaters);
@@ -216,6 +215,7 @@ namespace FDP.Documents
                 object content_type = rk2.GetValue("Content Type");
                 if (content_type != null)
                     result = content_type.ToString();
+                rk2.Close();
             }
 
             // The server expects its own type name for PDF files rather than the MIME type.
