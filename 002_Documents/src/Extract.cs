@@ -116,6 +116,7 @@ namespace Documents
             {
                 msword.Quit();
                 if (msword != null && System.Runtime.InteropServices.Marshal.IsComObject(msword)) System.Runtime.InteropServices.Marshal.ReleaseComObject(msword);
+                msword = null;
             }
         }
 
@@ -318,9 +319,10 @@ namespace Documents
             }
             catch (Exception ex)
             {
-                // Failures here go only to documents.log and are not rethrown, so Program records
-                // nothing further for this document.
+                // Logged here as progress, then rethrown so Program records it in the error log
+                // for this document (after the cleanup below).
                 Log("ERROR1: " + ex.Message);
+                throw;
             }
             finally
             {
