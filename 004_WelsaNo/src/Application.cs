@@ -61,36 +61,36 @@ namespace WelsaNo
                 {
                     case Applications.SIMSExtractor:
                     {
-                        key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey( @"Software\Frog\SIMS Extractor", true );
+                        key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey( @"Software\Frog\SIMS Extractor", false );
                         path = key.GetValue("InstPath").ToString();
                         break;
                     }
 
                     case Applications.CMISExtractor:
                     {
-                        key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey( @"Software\Frog\MIS Importer", true );
+                        key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey( @"Software\Frog\MIS Importer", false );
                         path = key.GetValue("InstPath").ToString();
                         break;
                     }
 
                     case Applications.FrogLive:
                     {
-                        key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey( @"Software\Frog\FrogLIVE", true );
+                        key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey( @"Software\Frog\FrogLIVE", false );
                         path = key.GetValue( "InstPath" ).ToString();
                         break;
                     }
 
                     case Applications.SIMSLive:
                     {
-                        key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey( @"Software\Frog\SIMS Live", true );
+                        key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey( @"Software\Frog\SIMS Live", false );
                         path = key.GetValue( "InstPath" ).ToString();
                         break;
                     }
                 }
             }
-            catch( Exception ex )
+            catch
             {
-                path = ex.Message;
+                path = string.Empty;
             }
 
             return path;

@@ -74,6 +74,8 @@ namespace WelsaNo
 
                     Console.WriteLine( "Version: " + frogVersion );
                 }
+
+                response.Close();
             }
             catch( Exception ex )
             {
@@ -192,6 +194,8 @@ namespace WelsaNo
                         importList.Add( new Import( import ) );
                     }
                 }
+
+                response.Close();
             }
             catch( Exception ex )
             {

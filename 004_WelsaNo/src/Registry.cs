@@ -21,9 +21,8 @@ namespace WelsaNo
         {
             try
             {
-                RegistryKey frogKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey( key, false );
-
-                return ( frogKey.GetValue( name ) ).ToString();
+                using( RegistryKey frogKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey( key, false ) )
+                    return ( frogKey.GetValue( name ) ).ToString();
             }
             catch
             {

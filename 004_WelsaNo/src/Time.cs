@@ -113,7 +113,7 @@ namespace WelsaNo
         public string SqlDateTimeLong( DateTime dateTime )
         {
             string date = SqlDate( dateTime );
-            string time = dateTime.ToShortTimeString();
+            string time = dateTime.ToString( "HH:mm", System.Globalization.CultureInfo.InvariantCulture );
 
             return date + " " + time;
         }

@@ -95,7 +95,7 @@ namespace WelsaNo.Encryption
 
             // write the unencrypted text to memory.
             Byte[] toEncrypt = Encoding.ASCII.GetBytes( plainText );
-            encStream.Write( toEncrypt, 0, 8 );
+            encStream.Write( toEncrypt, 0, toEncrypt.Length );
             encStream.FlushFinalBlock();
 
             // convert the text to an array of bytes to be populated with the encrypted data.

@@ -28,6 +28,10 @@ namespace WelsaNo.MIS
                     case MISApplications.SIMS:
                         misApplication = new SIMS();
                         break;
+
+                    case MISApplications.CMIS:
+                        misApplication = new CMIS();
+                        break;
                 }
             }
             catch
