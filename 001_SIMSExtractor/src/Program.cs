@@ -23,13 +23,15 @@ namespace SIMSExtractor
                     case "-frogconfig":
                         {
                             // The value after the switch is consumed by stepping i past it.
-                            MISExtractor.Global.Get().ConfigName = args[i + 1];
+                            if (i + 1 < args.Length)
+                                MISExtractor.Global.Get().ConfigName = args[i + 1];
                             i++;
                             break;
                         }
                     case "-simsconnect":
                         {
-                            SIMSExtractorLibrary.Global.Get().SimsConnectIni = args[i + 1];
+                            if (i + 1 < args.Length)
+                                SIMSExtractorLibrary.Global.Get().SimsConnectIni = args[i + 1];
                             i++;
                             break;
                         }
@@ -190,12 +192,12 @@ namespace SIMSExtractor
                                     }
                             }
 
-                            // Once "-year" has been seen, this flag stays true, so YearLimit is
-                            // overwritten with the "-year" switch itself and then with every later
-                            // argument. The last argument after it is the value that remains.
-                            if (isnextyear == true)
+                            // Once "-year" has been seen, YearLimit takes the argument that follows
+                            // it; the flag is then cleared, so later switches leave it as it is.
+                            if (isnextyear == true && ArgsExcInis[i].ToLower() != "-year")
                             {
                                 MISExtractor.Global.Get().YearLimit = ArgsExcInis[i].ToLower();
+                                isnextyear = false;
                             }
                         }
 
