@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using LanvaRa;
 using LanvaRa.Contacts;
 using Xunit;
@@ -117,6 +118,22 @@ namespace Tests
             Assert.Equal(new[] { "Green", "White" }, Employees.Get().AllStaff().Select(s => s.Surname));
             Assert.Equal(new[] { "Green AB123456C" }, Employees.Get().TeachingStaff().Select(s => s.Surname + " " + s.NINumber));
             Assert.Equal(new[] { "White CD654321A" }, Employees.Get().NoneTeachingStaff().Select(s => s.Surname + " " + s.NINumber));
+        }
+
+        [Fact]
+        public void BehaviourAndLessonXmlParsesWithAmpersandsAndKeepsTheLessonDate()
+        {
+            List<Pupil> pupils = LanvaRa.Global.Get().RunReport("Pupils").Select(row => Pupils.Get().GetPupilFromArray(row)).ToList();
+            DateTime day = new DateTime(2024, 3, 5);
+            XElement xml = XElement.Parse("<x>" + string.Concat(LanvaRa.Global.Get().PositiveBehaviour(day, day).SelectMany(b => b.GetXml())
+                .Concat(LanvaRa.Global.Get().NegativeBehaviour(day, day).SelectMany(b => b.GetXml()))
+                .Concat(Pupils.Get().GetLessonAttendance(day, day, pupils).SelectMany(l => l.GetXml()))) + "</x>");
+
+            Assert.Equal(new[] { "D&T", "Cut & glued a bridge" }, new[] { "lpb_location", "lpb_description" }.Select(n => (string)xml.Element("posbeh").Element(n)));
+            Assert.Equal(new[] { "Art & Design", "Pushed in <twice>" }, new[] { "lnb_location", "lnb_description" }.Select(n => (string)xml.Element("negbeh").Element(n)));
+            Assert.Equal("7A/D&T", (string)xml.Element("attles").Element("lla_group_name"));
+            Assert.Equal(new DateTime(2024, 3, 5, 9, 0, 0), DateTime.Parse((string)xml.Element("attles").Element("lla_start_date")));
+            Assert.Equal(new DateTime(2024, 3, 5, 10, 0, 0), DateTime.Parse((string)xml.Element("attles").Element("lla_end_date")));
         }
 
         [Fact]

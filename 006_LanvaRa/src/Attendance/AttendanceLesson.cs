@@ -1,4 +1,5 @@
 using System;
+using System.Security;
 using SIMS.Entities;
 
 namespace LanvaRa.Attendance
@@ -101,9 +102,9 @@ namespace LanvaRa.Attendance
 
             xml[0] = "<attles>";
             xml[1] = "<lla_mark>" + (int)this.mark + "</lla_mark>";
-            xml[2] = "<lla_group_name>" + this.className + "</lla_group_name>";
-            xml[3] = "<lla_start_date>" + this.startDate.ToShortTimeString() + "</lla_start_date>";
-            xml[4] = "<lla_end_date>" + this.endDate.ToShortTimeString() + "</lla_end_date>";
+            xml[2] = "<lla_group_name>" + SecurityElement.Escape(this.className) + "</lla_group_name>";
+            xml[3] = "<lla_start_date>" + this.startDate.ToString() + "</lla_start_date>";
+            xml[4] = "<lla_end_date>" + this.endDate.ToString() + "</lla_end_date>";
             xml[5] = "<lla_period_id>" + this.periodRef + "</lla_period_id>";
             xml[6] = "</attles>" + Environment.NewLine;
 

@@ -1,4 +1,5 @@
 using System;
+using System.Security;
 using SIMS.Entities;
 
 /// <summary>
@@ -150,21 +151,20 @@ namespace LanvaRa.Behaviour
         /// <returns></returns>
         public string[] GetXml()
         {
-            // The fields are concatenated without escaping, so any '<' or '&' in text breaks the
-            // fragment. Index 0 opens and index 11 closes, and the closing tag ends with a
-            // newline.
+            // Text fields are escaped for XML. Index 0 opens and index 11 closes, and the closing
+            // tag ends with a newline.
             string[] xmlelements = new string[12];
             xmlelements[0] = "<negbeh>";
             xmlelements[1] = "<lnb_id>" + this.reference + "</lnb_id>";
-            xmlelements[2] = "<lnb_type>" + this.type + "</lnb_type>";
-            xmlelements[3] = "<lnb_location>" + this.location + "</lnb_location>";
-            xmlelements[4] = "<lnb_time>" + this.time + "</lnb_time>";
-            xmlelements[5] = "<lnb_description>" + this.description + "</lnb_description>";
-            xmlelements[6] = "<lnb_outcome>" + this.outcome + "</lnb_outcome>";
-            xmlelements[7] = "<lnb_status>" + this.status  + "</lnb_status>";
+            xmlelements[2] = "<lnb_type>" + SecurityElement.Escape(this.type) + "</lnb_type>";
+            xmlelements[3] = "<lnb_location>" + SecurityElement.Escape(this.location) + "</lnb_location>";
+            xmlelements[4] = "<lnb_time>" + SecurityElement.Escape(this.time) + "</lnb_time>";
+            xmlelements[5] = "<lnb_description>" + SecurityElement.Escape(this.description) + "</lnb_description>";
+            xmlelements[6] = "<lnb_outcome>" + SecurityElement.Escape(this.outcome) + "</lnb_outcome>";
+            xmlelements[7] = "<lnb_status>" + SecurityElement.Escape(this.status)  + "</lnb_status>";
             xmlelements[8] = "<lnb_points>" + this.points + "</lnb_points>";
             xmlelements[9] = "<lnb_incident_date>" + this.datestamp.ToShortDateString()  + "</lnb_incident_date>";
-            xmlelements[10] = "<lnb_activity>" + this.activity + "</lnb_activity>";
+            xmlelements[10] = "<lnb_activity>" + SecurityElement.Escape(this.activity) + "</lnb_activity>";
             xmlelements[11] = "</negbeh>" + Environment.NewLine;
 
             return xmlelements;

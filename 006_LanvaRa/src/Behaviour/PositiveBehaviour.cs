@@ -1,4 +1,5 @@
 using System;
+using System.Security;
 using SIMS.Entities;
 /// <summary>
 /// A Wrapper class to nest the ASM PositiveBehaviour objexts and allow easy implementation of xml
@@ -153,15 +154,15 @@ namespace LanvaRa.Behaviour
             string[] xmlelements = new string[12];
             xmlelements[0] = "<posbeh>";
             xmlelements[1] = "<lpb_id>" + this.reference + "</lpb_id>";
-            xmlelements[2] = "<lpb_type>" + this.type + "</lpb_type>";
-            xmlelements[3] = "<lpb_activity>" + this.activity + "</lpb_activity>";
-            xmlelements[4] = "<lpb_action>" + this.action + "</lpb_action>";
-            xmlelements[5] = "<lpb_description>" + this.description + "</lpb_description>";
+            xmlelements[2] = "<lpb_type>" + SecurityElement.Escape(this.type) + "</lpb_type>";
+            xmlelements[3] = "<lpb_activity>" + SecurityElement.Escape(this.activity) + "</lpb_activity>";
+            xmlelements[4] = "<lpb_action>" + SecurityElement.Escape(this.action) + "</lpb_action>";
+            xmlelements[5] = "<lpb_description>" + SecurityElement.Escape(this.description) + "</lpb_description>";
             xmlelements[6] = "<lpb_points>" + this.points + "</lpb_points>";
             xmlelements[7] = "<lpb_incident_date>" + this.datestamp.ToShortDateString() + "</lpb_incident_date>";
-            xmlelements[8] = "<lpb_location>" + this.location + "</lpb_location>";
-            xmlelements[9] = "<lpb_outcome>" + this.outcome + "</lpb_outcome>";
-            xmlelements[10] = "<lpb_status>" + this.status + "</lpb_status>";
+            xmlelements[8] = "<lpb_location>" + SecurityElement.Escape(this.location) + "</lpb_location>";
+            xmlelements[9] = "<lpb_outcome>" + SecurityElement.Escape(this.outcome) + "</lpb_outcome>";
+            xmlelements[10] = "<lpb_status>" + SecurityElement.Escape(this.status) + "</lpb_status>";
             xmlelements[11] = "</posbeh>" + Environment.NewLine;
 
             return xmlelements;
