@@ -169,9 +169,10 @@ namespace LanvaRa
                 switch (data[0].ToLower())
                 {
                     // A redirect line hands parsing over to connect.ini in another directory and
-                    // stops reading this file. This return skips the Close below, so the reader
-                    // stays open. A loop of redirects would recurse without end.
+                    // stops reading this file, which is closed first. A loop of redirects would
+                    // recurse without end.
                     case "redirect":
+                        textReader.Close();
                         ReadConnectIni(data[1].Trim());
                         return;
 
@@ -372,9 +373,10 @@ namespace LanvaRa
             esi.StartInfo = psi;
 
             esi.Start();
-            // ReadToEnd returns only when the importer closes stdout. The process is never waited
-            // on or disposed here.
+            // ReadToEnd returns only when the importer closes stdout.
             line = esi.StandardOutput.ReadToEnd();
+            esi.WaitForExit();
+            esi.Close();
 
             if (line.Contains("Password Error"))
                 return false;

@@ -90,12 +90,14 @@ namespace LanvaRa.Assessment
                 {
                     Console.WriteLine("Response Code: " + response.StatusCode.ToString());
                 }
+                response.Close();
 
 
             }
             catch (Exception exception)
             {
                 Console.WriteLine(exception.Message);
+                throw;
             }
 
             Console.WriteLine("Total Aspects: " + aspects.Count.ToString());

@@ -52,10 +52,10 @@ namespace LanvaRa.Assessment
                                 </SIMSAssessmentMessage>");
                 System.Xml.XmlDocument messageToProcess = courseTypeMessage.Export(messageToSend);
 
-                System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create("ass output.xml");
-
-                messageToProcess.WriteContentTo(writer);
-                writer.Close();
+                using (System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create("ass output.xml"))
+                {
+                    messageToProcess.WriteContentTo(writer);
+                }
             }
             catch (Exception ex)
             {

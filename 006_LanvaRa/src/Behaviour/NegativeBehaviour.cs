@@ -114,9 +114,7 @@ namespace LanvaRa.Behaviour
             {
                 this.time = negativeBehaviour.NegativeBehaviour.EventTime.ToString();
             }
-            // The check is on Description but the field copies Comments, so a null Comments can
-            // still be stored.
-            if (negativeBehaviour.NegativeBehaviour.Description != null)
+            if (negativeBehaviour.NegativeBehaviour.Comments != null)
             {
                 this.description = negativeBehaviour.NegativeBehaviour.Comments;
             }

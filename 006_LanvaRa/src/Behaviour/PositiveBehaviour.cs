@@ -109,8 +109,7 @@ namespace LanvaRa.Behaviour
                 this.activity = positiveBehaviour.ActivityType.ToString();
             }
 
-            // Checks Description but copies Comments, the same as in NegativeBehaviour.
-            if (positiveBehaviour.Description != null)
+            if (positiveBehaviour.Comments != null)
             {
                 this.description = positiveBehaviour.Comments;
             }

@@ -121,6 +121,7 @@ namespace LanvaRa.Documents
                 {
                     result = contentType.ToString();
                 }
+                ckey.Close();
             }
             return result;
         }

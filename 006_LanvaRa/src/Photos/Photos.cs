@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using System.Drawing.Imaging;
 
@@ -86,22 +87,20 @@ namespace LanvaRa.Photos
         #endregion
 
         /// <summary>
-        /// Lists all staff, then loads each surname again with photos included. Staff who share a
-        /// surname are fetched, and their files written, once for each of them, so the returned
-        /// names can repeat.
+        /// Lists all staff, then loads each surname once again with photos included.
         /// </summary>
         public List<string> GetStaffPhotos()
         {
             BrowseEmployee browser = new BrowseEmployee();
             browser.Load(EmployeeFilter.Surname, Cache.WildcardAny, Cache.WildcardAny, Cache.WildcardAny, Cache.WildcardAny, Cache.WildcardAny, false, DateTime.Now);
 
-            foreach (EmployeeSummary employee in browser.Employees)
+            foreach (string surname in browser.Employees.Select(e => e.Surname).Distinct())
             {
                 BrowseEmployee browserStaff = new BrowseEmployee();
                 
                 try
                 {
-                    browserStaff.Load(EmployeeFilter.Surname, employee.Surname, Cache.WildcardAny, Cache.WildcardAny, Cache.WildcardAny, Cache.WildcardAny, Cache.WildcardAny, true, DateTime.Now);
+                    browserStaff.Load(EmployeeFilter.Surname, surname, Cache.WildcardAny, Cache.WildcardAny, Cache.WildcardAny, Cache.WildcardAny, Cache.WildcardAny, true, DateTime.Now);
 
                     foreach (EmployeePhotoSummary photo in browserStaff.Employees)
                     {
@@ -121,6 +120,7 @@ namespace LanvaRa.Photos
                     }
                 }
             }
+            ((IDisposable)browser).Dispose();
 
             return photo_names;
         }
