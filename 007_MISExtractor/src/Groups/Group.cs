@@ -108,7 +108,7 @@ namespace MISExtractor.Groups
                     stage = "c";
                     Global.Get().XMLTextWriter.WriteStartElement(dataColumn.ColumnName.ToString().Replace("\"", "&#34;"), "");
                     stage = "d";
-                    Global.Get().XMLTextWriter.WriteString(row[dataColumn].ToString().Replace("\"", "&#34;"));
+                    Global.Get().XMLTextWriter.WriteString(row[dataColumn].ToString());
                     stage = "e";
                     Global.Get().XMLTextWriter.WriteEndElement();
                     stage = "f";
@@ -126,6 +126,7 @@ namespace MISExtractor.Groups
             catch (Exception e)
             {                
                 Global.Get().WriteToLog("Failed Writing to Xml " + stage + colItemCount.ToString() + ": " + e.Message);
+                ExtractFailed();
             }
         }
 
@@ -160,7 +161,7 @@ namespace MISExtractor.Groups
                 }
                 else
                 {
-                    Global.Get().ThrowSuccess = mDataThrower.Success;
+                    Global.Get().ThrowSuccess = false;
 
                     Global.Get().WriteToLog("Not throwing Xml. Extract Failed.");
                 }

@@ -9,8 +9,8 @@ namespace MISExtractor.Groups
         protected const string ASPECT_NAME = "AspectName";
         protected const string COLUMN_NAME = "ColumnName";
         protected const string DATA_TYPE = "DataType";
-        protected const string MIN = "Max";   //SWAP
-        protected const string MAX = "Min";
+        protected const string MIN = "Min";
+        protected const string MAX = "Max";
         protected const string ASPECT_DESCRIPTION = "Description";
 
         public MISAspect()
