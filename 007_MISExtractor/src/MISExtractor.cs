@@ -352,9 +352,9 @@ namespace MISExtractor
                         thrower.FileInput(Global.Get().ThrowXMLFilename);
                         thrower.Target(Global.Get().FrogServer);
                         thrower.ThrowData();
-                        // ThrowSuccess is set true once ThrowData returns without throwing. Any
-                        // exception in extraction or upload lands in the catch and sets it false.
-                        Global.Get().ThrowSuccess = true;
+                        // ThrowSuccess takes the upload's result. Any exception in extraction lands
+                        // in the catch and sets it false.
+                        Global.Get().ThrowSuccess = thrower.Success;
                     }
                     else
                     {
@@ -506,7 +506,7 @@ namespace MISExtractor
                         thrower.FileInput(Global.Get().ThrowXMLFilename);
                         thrower.Target(Global.Get().FrogServer);
                         thrower.ThrowData();
-                        Global.Get().ThrowSuccess = true;
+                        Global.Get().ThrowSuccess = thrower.Success;
                     }
                     else
                     {
@@ -583,7 +583,7 @@ namespace MISExtractor
                     thrower.FileInput(Global.Get().ThrowXMLFilename);
                     thrower.Target(Global.Get().FrogServer);
                     thrower.ThrowData();
-                    Global.Get().ThrowSuccess = true;
+                    Global.Get().ThrowSuccess = thrower.Success;
                 }
                 catch (Exception e)
                 {
@@ -699,7 +699,7 @@ namespace MISExtractor
                         thrower.FileInput(Global.Get().ThrowXMLFilename);
                         thrower.Target(Global.Get().FrogServer);
                         thrower.ThrowData();
-                        Global.Get().ThrowSuccess = true;
+                        Global.Get().ThrowSuccess = thrower.Success;
                     }
                     else
                     {
@@ -765,7 +765,7 @@ namespace MISExtractor
                         thrower.FileInput(Global.Get().ThrowXMLFilename);
                         thrower.Target(Global.Get().FrogServer);
                         thrower.ThrowData();
-                        Global.Get().ThrowSuccess = true;
+                        Global.Get().ThrowSuccess = thrower.Success;
                     }
                     else
                     {
@@ -893,8 +893,8 @@ namespace MISExtractor
             try
             {
                 // The upload needs at least one main-roll pupil, a successful file load and
-                // target, and a successful extract. Otherwise ThrowSuccess takes the thrower's
-                // state and no data is sent.
+                // target, and a successful extract. Otherwise no data is sent and ThrowSuccess is
+                // false.
                 if (Global.Get().Pupils.RowsCount > 0 && thrower.Success && Global.Get().ExtractIsSuccess)
                 {
                     Global.Get().WriteToLog("Throwing Xml...");
@@ -903,7 +903,7 @@ namespace MISExtractor
                 }
                 else
                 {
-                    Global.Get().ThrowSuccess = thrower.Success;
+                    Global.Get().ThrowSuccess = false;
                     Global.Get().WriteToLog("Not throwing Xml. Extract Failed.");
                 }
             }
@@ -1178,7 +1178,7 @@ namespace MISExtractor
                     if (!Global.Get().ExtractIsSuccess)
                         Global.Get().WriteToLog("EXTRACT FAILED");
 
-                    Global.Get().ThrowSuccess = thrower.Success;
+                    Global.Get().ThrowSuccess = false;
                     Global.Get().WriteToLog("Not throwing Xml. Extract Failed.");
                 }
             }
