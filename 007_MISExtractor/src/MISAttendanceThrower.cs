@@ -178,8 +178,7 @@ namespace MISExtractor
         /// </summary>
 		public void CleanData()
 		{
-            _Data = _Data.Replace("&amp;", "and");
-            _Data = _Data.Replace("&", "and");
+            _Data = WebUtility.UrlEncode(_Data);
 		}
 
 		/// <summary>
@@ -349,6 +348,7 @@ namespace MISExtractor
 
                 Global.Get().WriteToLog("Response successfully read.");
             }
+            TestResp.Close();
 
             if (status == "OK")
             {

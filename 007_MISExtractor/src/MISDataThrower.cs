@@ -145,10 +145,7 @@ namespace MISExtractor
 		
 		public void CleanData()
 		{
-			_Data = _Data.Replace("*","%2A");
-			_Data = _Data.Replace("+","%2B");
-			_Data = _Data.Replace("&amp;", "and");
-			_Data = _Data.Replace("&", "and");
+			_Data = WebUtility.UrlEncode(_Data);
 		}
 		
 		public void ThrowData()
@@ -223,7 +220,7 @@ namespace MISExtractor
 			System.Net.HttpWebRequest sWR;
 			string _PostString = string.Empty;
 			
-			if (Global.Get().UseSSL)
+			if (_SSL || Global.Get().UseSSL)
 			{
 				_PostString =  "https://" + _TargetServer;
 			}
@@ -296,6 +293,7 @@ namespace MISExtractor
 				
 				Global.Get().WriteToLog("Response successfully read.");
 			}
+			webResponse.Close();
 			
 			if (_Result == "OK")
 			{

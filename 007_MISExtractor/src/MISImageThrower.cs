@@ -21,7 +21,7 @@ namespace MISExtractor
 
                 byte[] originaBytes = encoding.GetBytes(reference);
 
-                string post = "id=" + Convert.ToBase64String(originaBytes) + "&name=" + fileName;
+                string post = "id=" + WebUtility.UrlEncode(Convert.ToBase64String(originaBytes)) + "&name=" + WebUtility.UrlEncode(fileName);
 
                 byte[] imageBuffer;
                 using (FileStream fs = new FileStream(path + @"\" + fileName, FileMode.Open, FileAccess.Read))
@@ -31,7 +31,7 @@ namespace MISExtractor
                 }
                 string imageBase64 = Convert.ToBase64String(imageBuffer, Base64FormattingOptions.None);
 
-                post += "&image=" + imageBase64;
+                post += "&image=" + WebUtility.UrlEncode(imageBase64);
 
                 byte[] originalBytes = encoding.GetBytes(post);
 
@@ -86,6 +86,7 @@ namespace MISExtractor
                 {
                     Global.Get().WriteToLog(status);
                 }
+                TestResp.Close();
 
             }
             catch (Exception sysError)

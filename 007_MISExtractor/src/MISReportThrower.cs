@@ -21,7 +21,7 @@ namespace MISExtractor
 
                 byte[] originaBytes = encoder.GetBytes(reference);
 
-                string postData = "id=" + Convert.ToBase64String(originaBytes) + "&name=" + fileName;
+                string postData = "id=" + WebUtility.UrlEncode(Convert.ToBase64String(originaBytes)) + "&name=" + WebUtility.UrlEncode(fileName);
 
                 byte[] reportBuffer;
                 using (FileStream fs = new FileStream(path + @"\" + fileName, FileMode.Open, FileAccess.Read))
@@ -32,7 +32,7 @@ namespace MISExtractor
                 string reportBase64 = Convert.ToBase64String(reportBuffer, Base64FormattingOptions.None);
 
                 Console.WriteLine("Ref: " + reference);
-                postData += "&report=" + reportBase64;
+                postData += "&report=" + WebUtility.UrlEncode(reportBase64);
 
                 byte[] originalBytes = encoder.GetBytes(postData);
 
@@ -95,6 +95,7 @@ namespace MISExtractor
                     Console.WriteLine(status);
                     Global.Get().WriteToLog(status);
                 }
+                TestResp.Close();
 
             }
             catch (Exception sysError)
