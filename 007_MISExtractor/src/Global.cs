@@ -2240,10 +2240,9 @@ namespace MISExtractor
 
                 if (copy)
                 {
-                    // The copy is made from configName, not from the filename argument. When a
-                    // different file was written, the copy holds the main config instead. The
-                    // TmpData folder must exist, or CopyTo throws and the error is logged.
-                    FileInfo sourceFile = new FileInfo(configName);
+                    // The copy is made from the file just written. The TmpData folder must exist,
+                    // or CopyTo throws and the error is logged.
+                    FileInfo sourceFile = new FileInfo(filename);
                     sourceFile.CopyTo("TmpData/config_tmp.xml", true);
                 }
             }
