@@ -76,7 +76,7 @@ def form_text(raw):
 
 
 def form_base64(raw):
-    """Base64 sent without url-encoding: '+' may arrive as-is or as a space."""
+    """A base64 form value: '+' may arrive encoded (%2B), as it is, or as a space."""
     value = unquote(raw or "").replace(" ", "+")
     return base64.b64decode(value, validate=True)
 
