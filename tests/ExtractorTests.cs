@@ -176,7 +176,7 @@ namespace Tests
                 Assert.Equal(new[] { "DtAddress", "DtAttendance", "DtBehaviour", "DtClass", "DtClassPeriod", "DtDayEvents", "DtDiary", "DtGrades", "DtGradesetHistory",
                     "DtGradesets", "DtInfo", "DtLessonCodes", "DtMembers", "DtParents", "DtPeriodEvents", "DtPeriodInstances", "DtPupils", "DtRooms", "DtStaff",
                     "DtSubjects", "DtTeachers", "DtVersion" }, School.Tables(upload));
-                Assert.Equal(new[] { "0" }, School.Column(upload, "DtBehaviour", "Positive"));
+                Assert.Equal(new[] { "0", "0" }, School.Column(upload, "DtBehaviour", "Positive"));
                 // The guest with no date of birth is logged and skipped; the pre-admission pupil comes first.
                 Assert.Equal(new[] { Ref + "1005", Ref + "1001", Ref + "1002" }, School.Column(upload, "DtPupils", "Ref"));
                 // Teachers run before staff, so staff are the non-teachers only.
@@ -186,8 +186,11 @@ namespace Tests
                 Assert.Equal(new[] { Ref + "Year 7 " + Ref + "1005", Ref + "Year 7 " + Ref + "1001", Ref + "Year 7 " + Ref + "1002", Ref + "301 " + Ref + "1001" },
                     upload.Elements("DtMembers").Select(m => m.Element("BaseGroupID").Value + " " + m.Element("Ref").Value));
                 Assert.Equal(new[] { Ref + "5001" }, School.Column(upload, "DtPeriodInstances", "PeriodInstance_ID"));
+                // The parents of the pupil who has left are not sent, nor is their address.
+                Assert.Equal(new[] { Ref + "1001", Ref + "1005" }, School.Column(upload, "DtParents", "StudentID"));
                 Assert.Equal(new[] { Ref + "1", Ref + "5" }, School.Column(upload, "DtAddress", "Id"));
                 Assert.Equal(new[] { Ref + "2003" }, School.Column(upload, "DtClassPeriod", "Teacher_ID"));
+                // The diary row with no end date is skipped; the one after it is sent.
                 Assert.Equal(WelsaNo.School.Get().AcademicYearFinish().ToString("yyyy-MM-dd"), School.Column(upload, "DtDiary", "End_Date").Single());
                 // Each parents report's own parameter file is dated now.
                 foreach (string report in new[] { "DtParents", "DtPreParents" })
@@ -288,7 +291,7 @@ namespace Tests
 
                 Assert.Contains("\"throwno\": \"100\"", school.Meta(0));
                 Assert.Equal(new[] { "DtBehaviour", "DtInfo", "DtVersion" }, School.Tables(upload));
-                Assert.Equal(new[] { Ref + "402#1002#0 " + Ref + "1002 " + Ref + "2002" },
+                Assert.Equal(new[] { Ref + "402#1003#0 " + Ref + "1003 " + Ref + "2002", Ref + "402#1002#0 " + Ref + "1002 " + Ref + "2002" },
                     upload.Elements("DtBehaviour").Select(b => b.Element("BehaviourID").Value + " " + b.Element("StudentID").Value + " " + b.Element("StaffID").Value));
             }
         }
@@ -409,7 +412,8 @@ namespace Tests
                 Assert.Contains("\"merge\": \"1\",\n \"merge_master\": \"1\"", school.Meta(0));
                 Assert.Equal(new[] { "A123Smith", "B456Jones" }, School.Column(upload, "DtPupils", "Ref"));
                 Assert.Equal(new[] { Ref + "CD654321A" }, School.Column(upload, "DtStaff", "Ref"));
-                // The incident was recorded by a member of the support staff.
+                // The incident was recorded by a member of the support staff; the pupil who has left
+                // has no merge id, so only the other pupil's row is sent.
                 Assert.Equal(new[] { "B456Jones " + Ref + "CD654321A" }, upload.Elements("DtBehaviour").Select(b => b.Element("StudentID").Value + " " + b.Element("StaffID").Value));
             }
         }
@@ -449,15 +453,17 @@ namespace Tests
     }
 
     /// <summary>What the jobs rest on: the licensed groups (behind the licence check, called directly),
-    /// their date windows and merge ids, and the chunked upload.</summary>
+    /// their date windows and merge ids, the report column check, and the chunked upload.</summary>
     [Collection("Extractor in-process")]
     public class ExtractorGroupTests
     {
         private const string Ref = "123/4567/";
         private readonly MISExtractor.Global settings = MISExtractor.Global.Get();
+        private readonly ExtractorProcess process;
 
-        public ExtractorGroupTests()
+        public ExtractorGroupTests(ExtractorProcess process)
         {
+            this.process = process;
             settings.MISApplication = WelsaNo.MIS.MISGeneric.Get().GetApplication(WelsaNo.MIS.MISApplications.SIMS);
             settings.Merge = settings.UseSSL = settings.BypasProxy = settings.IsHistoricalAttendance = false;
             settings.YearLimit = "";
@@ -498,6 +504,17 @@ namespace Tests
 
             Assert.Equal(new[] { Ref + "1001 47" }, Rows(rows, "DtAttendanceLessons", "StudentID", "Mark"));
             Assert.Equal(new[] { Ref + "1002 02/01/2024 00:00:00 PM 73", Ref + "1001 04/03/2024 00:00:00 AM 47" }, Rows(rows, "DtAttendanceReg", "StudentID", "Date", "AMPM", "Mark"));
+
+            // Surnames that are empty or do not start with A to Z still have their marks written.
+            SIMSExtractorLibrary.Global.Get().PupilsList[0].LegalSurname = "Ó Briain";
+            SIMSExtractorLibrary.Global.Get().PupilsList[1].LegalSurname = "";
+            rows = Write(() =>
+            {
+                new SIMSAttendanceLessons().RunLive(new DateTime(2024, 1, 1), new DateTime(2024, 3, 31));
+                new SIMSAttendanceReg().RunLive(new DateTime(2024, 1, 1), new DateTime(2024, 3, 31));
+            });
+            Assert.Equal(new[] { Ref + "1001", Ref + "1002" }, Rows(rows, "DtAttendanceLessons", "StudentID").OrderBy(r => r));
+            Assert.Equal(new[] { Ref + "1001", Ref + "1002" }, Rows(rows, "DtAttendanceReg", "StudentID").OrderBy(r => r));
         }
 
         [Fact]
@@ -526,13 +543,20 @@ namespace Tests
         public void PositiveBehaviourAndSenNeedsAreWrittenWithMergeIdsWhenMerging()
         {
             XElement rows = Write(() => { new SIMSPositiveBehaviour().RunLive(); new SIMSSenNeeds().RunLive(); });
-            Assert.Equal(new[] { Ref + "401#1001#1 " + Ref + "1001 " + Ref + "2001 1" }, Rows(rows, "DtBehaviour", "BehaviourID", "StudentID", "StaffID", "Positive"));
-            Assert.Equal(new[] { Ref + "701 " + Ref + "1002 SPLD" }, Rows(rows, "DtSenNeeds", "Ref", "StudentId", "TypeCode"));
+            Assert.Equal(new[] { Ref + "401#1003#1 " + Ref + "1003 " + Ref + "2001 1", Ref + "401#1001#1 " + Ref + "1001 " + Ref + "2001 1" },
+                Rows(rows, "DtBehaviour", "BehaviourID", "StudentID", "StaffID", "Positive"));
+            Assert.Equal(new[] { Ref + "702 " + Ref + "1003 MLD", Ref + "701 " + Ref + "1002 SPLD" }, Rows(rows, "DtSenNeeds", "Ref", "StudentId", "TypeCode"));
 
+            // The pupil who has left has no merge id: the rows after theirs are still written.
             settings.Merge = true;
             rows = Write(() => { new SIMSPupils().RunLive(); new SIMSTeachers().RunLive(); new SIMSPositiveBehaviour().RunLive(); new SIMSSenNeeds().RunLive(); });
             Assert.Equal(new[] { "A123Smith " + Ref + "AB123456C" }, Rows(rows, "DtBehaviour", "StudentID", "StaffID"));
             Assert.Equal(new[] { "B456Jones" }, Rows(rows, "DtSenNeeds", "StudentId"));
+
+            // So is a year group member without a merge id.
+            SIMSExtractorLibrary.Global.Get().PupilMergeIds.Remove("1001");
+            rows = Write(() => new SIMSMembers().RunLive());
+            Assert.Equal(new[] { Ref + "Year 7 B456Jones" }, Rows(rows, "DtMembers", "BaseGroupID", "Ref"));
         }
 
         [Fact]
@@ -550,8 +574,37 @@ namespace Tests
 
             Assert.Equal(new[] { Ref + "41 " + Ref + "77" }, Rows(rows, "DtTALink", "TemplateId", "AspectId"));
             Assert.Equal(new[] { Ref + "77", Ref + "78" }, Rows(rows, "DtAspects", "ID"));
-            Assert.Equal(new[] { Ref + "1001 " + Ref + "77 6b" }, Rows(rows, "DtResults", "StudentId", "AspectId", "Value"));
+            Assert.Equal(new[] { Ref + "1001 " + Ref + "77 6b", Ref + "1002 " + Ref + "78 3" }, Rows(rows, "DtResults", "StudentId", "AspectId", "Value"));
             Assert.Equal(new[] { Ref + "21 Autumn" }, Rows(rows, "DtResultSets", "Id", "Name"));
+
+            // A first pupil outside the year limit, or without a merge id, is skipped; the next still gets results.
+            settings.YearLimit = "7";
+            SIMSExtractorLibrary.Global.Get().PupilsList[0].Year = "Year 8";
+            Assert.Equal(new[] { Ref + "1002 " + Ref + "78 3" }, Rows(Write(() => new SIMSResults().RunLive()), "DtResults", "StudentId", "AspectId", "Value"));
+            settings.YearLimit = "";
+            settings.Merge = true;
+            SIMSExtractorLibrary.Global.Get().PupilMergeIds["1002"] = "B456Jones";
+            Assert.Equal(new[] { "B456Jones" }, Rows(Write(() => new SIMSResults().RunLive()), "DtResults", "StudentId"));
+        }
+
+        [Fact]
+        public void AReportTestPassesWithTheReportsColumnsAndFailsWithoutOne()
+        {
+            settings.UseAttendanceSummaryCode = false;
+            Assert.Equal(1, new SIMSAttendanceSummary().RunTest());
+            Assert.Equal(1, new SIMSAspect().RunTest());
+
+            // A report short of a column, as for a user without the permissions, fails its test.
+            string data = Path.Combine(process.School.Sims, "School.xml"), saved = File.ReadAllText(data);
+            try
+            {
+                File.WriteAllText(data, saved.Replace("<Name>Maths 1</Name>", ""));
+                Assert.Throws<SIMSExtractorLibrary.SIMSExceptions.MissingPermissions>(() => new SIMSRooms().RunTest());
+            }
+            finally
+            {
+                File.WriteAllText(data, saved);
+            }
         }
 
         [Fact]

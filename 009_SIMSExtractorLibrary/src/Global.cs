@@ -35,8 +35,8 @@ namespace SIMSExtractorLibrary
         private string simsConnectIni = string.Empty;
 
         /// <summary>
-        /// Keyed by report id. SIMSSenNeeds reads PupilMergeIds by pupil id when merging is on, so
-        /// an id missing here makes ToString on null throw.
+        /// Keyed by report id. SIMSSenNeeds reads PupilMergeIds by pupil id when merging is on and
+        /// skips a row whose id is missing here.
         /// </summary>
         private System.Collections.Hashtable teacherMergeIds = new System.Collections.Hashtable();
         private System.Collections.Hashtable pupilMergeIds = new System.Collections.Hashtable();
@@ -561,8 +561,8 @@ namespace SIMSExtractorLibrary
                 {
                     global::SIMSExtractorLibrary.SIMSExceptions.MissingPermissions missingPermissions = new global::SIMSExtractorLibrary.SIMSExceptions.MissingPermissions();
                     missingPermissions.SIMSPermissions = simsPermissions;
-                    // The exception is thrown and caught within this method, so callers only see
-                    // it in the debug output when debug mode is on, and it never reaches them.
+                    // Written to the debug output when debug mode is on, then passed on to the
+                    // caller.
                     throw missingPermissions;
                 }
             }
@@ -570,6 +570,7 @@ namespace SIMSExtractorLibrary
             {
                 if (MISExtractor.Global.Get().IsDebug)
                     WriteToDebug("ERROR::" + exc.Message);
+                throw;
             }
         }
 

@@ -13,7 +13,7 @@ namespace SIMSExtractorLibrary.Groups
     /// </summary>
     public class SIMSAspect : MISAspect
     {
-        int columnsCount = 9;
+        int columnsCount = 10;
         SIMSPermissions simsPermissions;
 
         public override void RunLive()
@@ -43,8 +43,7 @@ namespace SIMSExtractorLibrary.Groups
                     row["DataType"] = value[5];
                     row["Max"] = value[6];
                     row["Min"] = value[7];
-                    // Column 9 holds the notes, so the report must return at least ten columns,
-                    // more than columnsCount.
+                    // Column 9 holds the notes, so the report must return at least ten columns.
                     string notes = value[9].ToLower();
                     // An aspect is exported when its notes mention both "export" and "frog", or
                     // when a template links to it; the link check relies on SIMSTALink running

@@ -40,9 +40,10 @@ namespace SIMSExtractorLibrary.Groups
                     Console.Write(letter.ToString());
                     foreach (Pupil value in Global.Get().PupilsList)
                     {
-                        // Pupils whose surname starts with anything other than A to Z are never
-                        // fetched; an empty surname throws and stops the run.
-                        if (letter == value.LegalSurname.ToUpper()[0])
+                        // Pupils whose surname is empty or starts with anything other than A to Z
+                        // are fetched with the Z batch.
+                        char initial = String.IsNullOrEmpty(value.LegalSurname) ? end : value.LegalSurname.ToUpper()[0];
+                        if (letter == initial || (letter == end && (initial < first || initial > end)))
                         {
                             Console.Write("s");
                             Lettered.Add(value);
@@ -158,7 +159,9 @@ namespace SIMSExtractorLibrary.Groups
                     Console.Write(letter.ToString());
                     foreach (Pupil value in Global.Get().PupilsList)
                     {
-                        if (letter == value.LegalSurname.ToUpper()[0])
+                        // Surnames that are empty or do not start with A to Z go with the Z batch.
+                        char initial = String.IsNullOrEmpty(value.LegalSurname) ? end : value.LegalSurname.ToUpper()[0];
+                        if (letter == initial || (letter == end && (initial < first || initial > end)))
                         {
                             Console.Write("s");
                             Lettered.Add(value);
@@ -336,7 +339,9 @@ namespace SIMSExtractorLibrary.Groups
                     Console.Write(letter.ToString());
                     foreach (Pupil value in Global.Get().PupilsList)
                     {
-                        if (letter == value.LegalSurname.ToUpper()[0])
+                        // Surnames that are empty or do not start with A to Z go with the Z batch.
+                        char initial = String.IsNullOrEmpty(value.LegalSurname) ? end : value.LegalSurname.ToUpper()[0];
+                        if (letter == initial || (letter == end && (initial < first || initial > end)))
                         {
                             Console.Write("s");
                             Lettered.Add(value);

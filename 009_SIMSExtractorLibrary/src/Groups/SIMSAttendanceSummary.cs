@@ -22,7 +22,7 @@ namespace SIMSExtractorLibrary.Groups
         /// Expected report column count handed to RunReportTest; RunReport reads row[0] to row[7],
         /// eight columns in all.
         /// </summary>
-        int columnsCount = 7;
+        int columnsCount = 8;
 
         private void RunReport()
         {
@@ -36,7 +36,11 @@ namespace SIMSExtractorLibrary.Groups
                 if (MISExtractor.Global.Get().Merge)
                 {
                     // With merging on, the pupil id comes from the merge map; a pupil missing from
-                    // the map throws and the catch in RunLive ends the whole run.
+                    // the map was not extracted, so the row is skipped.
+                    if (!Global.Get().PupilMergeIds.ContainsKey(row[0]))
+                    {
+                        continue;
+                    }
                     pupilId = Global.Get().PupilMergeIds[row[0].ToString()].ToString();
                 }
                 else

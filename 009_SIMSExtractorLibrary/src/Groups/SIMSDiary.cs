@@ -7,8 +7,8 @@ using SIMSExtractorLibrary.Classes;
 namespace SIMSExtractorLibrary.Groups
 {
     /// <summary>
-    /// Turns diary report rows into class-group rows. Each row must have seven columns, with the
-    /// last one parseable as a date.
+    /// Turns diary report rows into class-group rows. Each row must have seven columns; a row whose
+    /// last one is not a date is skipped.
     /// </summary>
     public class SIMSDiary : MISExtractor.Groups.MISDiary
     {
@@ -46,23 +46,23 @@ namespace SIMSExtractorLibrary.Groups
                     dr["Lecturer2"] = s[4];
                     dr[START_DATE] = s[5];
                     dr[END_DATE] = s[6];
-                    // Only rows dated after the academic year start are written. A date that
-                    // cannot be parsed throws, and the catch below then ends the whole loop rather
-                    // than skipping one row.
-                    if (DateTime.Parse(s[6]) > WelsaNo.School.Get().AcademicYearStart())
+                    // Only rows dated after the academic year start are written; a date that
+                    // cannot be parsed skips that row only.
+                    DateTime endDate;
+                    if (DateTime.TryParse(s[6], out endDate) && endDate > WelsaNo.School.Get().AcademicYearStart())
                         WriteRowToXML(dr);                   
                 }
             }
             catch (Exception exc)
             {
                 WriteToLog(exc);
+                ExtractFailed();
             }
             WriteConsoleEnd();
         }
 
         /// <summary>
-        /// Returns the row count even when the column check fails, because that check reports only
-        /// through debug output.
+        /// Returns the row count; a failed column check throws.
         /// </summary>
         public override int RunTest()
         {

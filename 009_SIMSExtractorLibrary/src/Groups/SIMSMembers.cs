@@ -36,8 +36,12 @@ namespace SIMSExtractorLibrary.Groups
                 {
                     if (MISExtractor.Global.Get().Merge)
                     {
-                        // In merge mode this throws if a pupil has no merge id, and the catch
-                        // below then abandons every remaining row.
+                        // In merge mode a pupil with no merge id is skipped, as in the
+                        // registration loop below.
+                        if (!Global.Get().PupilMergeIds.ContainsKey(ygm.Pupil.ID.ToString()))
+                        {
+                            continue;
+                        }
                         pupilID = Global.Get().PupilMergeIds[ygm.Pupil.ID.ToString()].ToString();
                     }
                     else
@@ -101,8 +105,8 @@ namespace SIMSExtractorLibrary.Groups
 
                         if (MISExtractor.Global.Get().Merge)
                         {
-                            // Pupils without a merge id are skipped here rather than failing,
-                            // unlike the year group loop above.
+                            // Pupils without a merge id are skipped here, as in the year group
+                            // loop above.
                             if (!Global.Get().PupilMergeIds.ContainsKey(arrRow[1].ToString()))
                             {
                                 continue;

@@ -64,6 +64,11 @@ namespace SIMSExtractorLibrary.Groups
 
                     if (MISExtractor.Global.Get().Merge)
                     {
+                        // A pupil with no merge id was not extracted, so the incident is skipped.
+                        if (!Global.Get().PupilMergeIds.ContainsKey(value.PupilID.ToString()))
+                        {
+                            continue;
+                        }
                         pupilID = Global.Get().PupilMergeIds[value.PupilID.ToString()].ToString();
                     }
                     else
@@ -123,8 +128,10 @@ namespace SIMSExtractorLibrary.Groups
             }
             catch (Exception ex)
             {
-                // Only the message is logged, and one failure ends the remaining incidents.
+                // Only the message is logged; one failure ends the remaining incidents and marks
+                // the extract as failed.
                 base.WriteToLog("1 " + ex.Message);
+                base.ExtractFailed();
             }
 
             // ############ END ################

@@ -78,9 +78,9 @@ namespace SIMSExtractorLibrary.Groups
             {
                 try
                 {
-                    // This starts as true, so every row passes whatever the pupil search finds,
-                    // though int.Parse still throws on a non-numeric pupil id.
-                    validRow = true;
+                    // Only rows whose pupil is in the extracted pupil list are written; int.Parse
+                    // throws on a non-numeric pupil id.
+                    validRow = false;
                     foreach (LanvaRa.Contacts.Pupil p in Global.Get().PupilsList)
                     {
                         if (p.ID == int.Parse(arrRow[0]))

@@ -56,8 +56,12 @@ namespace SIMSExtractorLibrary.Groups
 
                     if (MISExtractor.Global.Get().Merge)
                     {
-                        // A pupil missing from the merge map throws here and is caught by the
-                        // outer catch, which ends the run for all remaining events.
+                        // A pupil missing from the merge map was not extracted, so the event is
+                        // skipped.
+                        if (!Global.Get().PupilMergeIds.ContainsKey(pb.PupilID.ToString()))
+                        {
+                            continue;
+                        }
                         reference = Global.Get().PupilMergeIds[pb.PupilID.ToString()].ToString();
                     }
                     else
@@ -128,6 +132,7 @@ namespace SIMSExtractorLibrary.Groups
             catch (Exception ex)
             {
                 WriteToLog(ex);
+                ExtractFailed();
             }
 
             WriteConsoleEnd();

@@ -34,11 +34,10 @@ namespace SIMSExtractorLibrary.Groups
 
                 foreach (Pupil pupil in Global.Get().PupilsList)
                 {
-                    // The loop stops at the first pupil outside the year limit, not just skipping
-                    // that pupil, so the pupil list order decides which pupils are exported.
+                    // Pupils outside the year limit are skipped.
                     if (MISExtractor.Global.Get().YearLimit.Length > 0 && !pupil.Year.Contains(MISExtractor.Global.Get().YearLimit))
                     {
-                        break;
+                        continue;
                     }
                     else
                     {
@@ -70,8 +69,12 @@ namespace SIMSExtractorLibrary.Groups
 
                                     if (MISExtractor.Global.Get().Merge)
                                     {
-                                        // With merging on, a pupil missing from PupilMergeIds
-                                        // throws, and the outer catch ends the whole extraction.
+                                        // With merging on, a pupil missing from PupilMergeIds was
+                                        // not extracted, so the result is skipped.
+                                        if (!Global.Get().PupilMergeIds.ContainsKey(value.StudentId.ToString()))
+                                        {
+                                            continue;
+                                        }
                                         studentId = Global.Get().PupilMergeIds[value.StudentId.ToString()].ToString();
                                     }
                                     else
@@ -106,8 +109,10 @@ namespace SIMSExtractorLibrary.Groups
             }
             catch (Exception ex)
             {
-                // One failure stops all remaining pupils and aspects.
+                // One failure stops all remaining pupils and aspects and marks the extract as
+                // failed.
                 base.WriteToLog(ex);
+                base.ExtractFailed();
             }
 
             // ############ END ################

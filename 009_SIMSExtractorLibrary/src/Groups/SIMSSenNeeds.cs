@@ -31,9 +31,10 @@ namespace SIMSExtractorLibrary.Groups
                 List<string[]> reportPopulate = Global.Get().PopulateFromReport(groupTable.TableName);
                 foreach (string[] s in reportPopulate)
                 {
-                    // With merging on, the pupil id is mapped through PupilMergeIds. A pupil with
-                    // no entry throws, and because the try surrounds the whole loop, every
-                    // remaining row is lost.
+                    // With merging on, the pupil id is mapped through PupilMergeIds; a pupil with
+                    // no entry was not extracted, so its row is skipped.
+                    if (MISExtractor.Global.Get().Merge && !Global.Get().PupilMergeIds.ContainsKey(s[2]))
+                        continue;
                     if (MISExtractor.Global.Get().Merge)
                         studentId = Global.Get().PupilMergeIds[s[2].ToString()].ToString();
                     else
@@ -51,6 +52,7 @@ namespace SIMSExtractorLibrary.Groups
             catch (Exception exc)
             {
                 WriteToLog(exc);
+                ExtractFailed();
             }
             WriteConsoleEnd();
         }
