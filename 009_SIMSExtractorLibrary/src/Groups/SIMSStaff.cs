@@ -105,8 +105,8 @@ namespace SIMSExtractorLibrary.Groups
                 }
                 catch { }
             }
-            // The returned count is for all non-teaching staff, before teachers are filtered out.
-            return Employees.Get().NoneTeachingStaff().Count;
+            // The returned count is for the staff left once teachers are filtered out.
+            return finalOthers.Count;
         }
 
         protected override void RunDebug(bool full)

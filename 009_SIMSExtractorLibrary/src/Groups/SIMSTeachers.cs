@@ -97,15 +97,15 @@ namespace SIMSExtractorLibrary.Groups
                 staffCount = 0;
                 this.WriteToDebug("Extracting all Staff...");
                 {
-                    // AllStaff is fetched only for its count; the loop below goes over teachers.
                     List<TeachingStaff> allStaff = Employees.Get().AllStaff();
-                    foreach (TeachingStaff t in Global.Get().TeachersList)
+                    foreach (TeachingStaff t in allStaff)
                     {
                         System.Console.Write(".");
                         if (full)
                         {
                             this.WriteToDebugOnly(staffCount + ":: " + t.Id + ": " + t.Surname + ", " + t.Forename);
                         }
+                        staffCount++;
                     }
                     this.WriteToDebug("Extracting all Staff Complete");
                     this.WriteToDebug("Total Staff: " + allStaff.Count);
