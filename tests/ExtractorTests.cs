@@ -174,7 +174,7 @@ namespace Tests
                 Assert.Contains("\"throwno\": \"0\"", school.Meta(0));
                 // Licensed groups (lesson and registration attendance, positive behaviour, SEN) are skipped.
                 Assert.Equal(new[] { "DtAddress", "DtAttendance", "DtBehaviour", "DtClass", "DtClassPeriod", "DtDayEvents", "DtDiary", "DtGrades", "DtGradesetHistory",
-                    "DtGradesets", "DtInfo", "DtLessonCodes", "DtMembers", "DtParents", "DtPeriodEvents", "DtPeriodInstances", "DtPupils", "DtRooms", "DtStaff",
+                    "DtGradesets", "DtInfo", "DtLessonCodes", "DtMembers", "DtParents", "DtPeriodEvents", "DtPeriodInstances", "DtPupils", "DtReg", "DtRooms", "DtStaff",
                     "DtSubjects", "DtTeachers", "DtVersion" }, School.Tables(upload));
                 Assert.Equal(new[] { "0", "0" }, School.Column(upload, "DtBehaviour", "Positive"));
                 // The guest with no date of birth is logged and skipped; the pre-admission pupil comes first.
@@ -182,6 +182,8 @@ namespace Tests
                 // Teachers run before staff, so staff are the non-teachers only.
                 Assert.Equal(new[] { Ref + "2001", Ref + "2003" }, School.Column(upload, "DtTeachers", "Ref"));
                 Assert.Equal(new[] { Ref + "2002" }, School.Column(upload, "DtStaff", "Ref"));
+                // Registration groups: the Reg group runs before and after teachers, each run writes its rows.
+                Assert.Equal(new[] { Ref + "71 " + Ref + "2001" }, upload.Elements("DtReg").Select(r => r.Element("Class_Group_ID").Value + " " + r.Element("Lecturer1").Value).Distinct());
                 // Members: the pupils' year groups, then report members of classes already extracted.
                 Assert.Equal(new[] { Ref + "Year 7 " + Ref + "1005", Ref + "Year 7 " + Ref + "1001", Ref + "Year 7 " + Ref + "1002", Ref + "301 " + Ref + "1001" },
                     upload.Elements("DtMembers").Select(m => m.Element("BaseGroupID").Value + " " + m.Element("Ref").Value));
@@ -615,7 +617,7 @@ namespace Tests
             List<string> parts = new List<string>();
             Assert.True(Throw(data, parts, (part, count) => part == "2a3" && count == 1 ? "Part Required: 1" : "OK"));
             Assert.Equal(new[] { "1a3", "2a3", "1a3", "2a3", "3a3" }, parts.Select(p => p.Substring(0, 3)));
-            Assert.Equal(data, string.Concat(parts.Skip(2).Select(p => p.Substring(p.IndexOf("XMLDOC=") + 7))));
+            Assert.Equal(data, string.Concat(parts.Skip(2).Select(p => WebUtility.UrlDecode(p.Substring(p.IndexOf("XMLDOC=") + 7)))));
 
             parts.Clear();
             Assert.False(Throw(data, parts, (part, count) => "ERROR: missing eid"));

@@ -229,8 +229,8 @@ namespace SIMSExtractorLibrary.Groups
                 LanvaRa.Contacts.Pupil p  = LanvaRa.Contacts.Pupils.Get().GetPupilFromArray(row);
                 Global.Get().PupilsList.Add(p);
             }
-            // run test
-            Global.Get().RunReportTest(columnsCount, resultSet, simsPermissions);
+            // run test (the report may also give the five extra columns, 20 in all)
+            Global.Get().RunReportTest(resultSet.Count > 0 && resultSet[0].Length == 20 ? 20 : columnsCount, resultSet, simsPermissions);
             return resultSet.Count;
         }
 
@@ -267,8 +267,8 @@ namespace SIMSExtractorLibrary.Groups
             try
             {
                 resultSet = Global.Get().PopulateFromReport(groupTable.TableName);
-                // run test
-                Global.Get().RunReportTest(columnsCount, resultSet, simsPermissions);
+                // run test (the report may also give the five extra columns, 20 in all)
+                Global.Get().RunReportTest(resultSet.Count > 0 && resultSet[0].Length == 20 ? 20 : columnsCount, resultSet, simsPermissions);
             }
             catch (Exception e)
             {

@@ -68,11 +68,9 @@ namespace SIMSExtractorLibrary.Groups
                             teacherID = WelsaNo.School.Get().SchoolReference() + arrRow[3];
                         }
 
-                        // No write call follows, so these rows are only built and nothing from
-                        // this method reaches the output; the shared registration list is still
-                        // filled.
                         nRow["Lecturer1"] = teacherID;
                     }
+                    WriteRowToXML(nRow);
                 }
             }
             catch (Exception ex)
