@@ -545,9 +545,8 @@ namespace MISExtractor
         // RunBehaviour
         public void RunBehaviour()
         {
-            // The run is entered only when negative behaviour is enabled. With that setting off,
-            // positive behaviour is not sent either, even when licensed.
-            if (Global.Get().RetrieveNegativeBehaviour)
+            // The run is entered when negative or positive behaviour is enabled.
+            if (Global.Get().RetrieveNegativeBehaviour || Global.Get().RetrievePositiveBehaviour)
             {
                 try
                 {
