@@ -614,45 +614,22 @@ namespace Tests
         {
             string data = string.Concat(Enumerable.Range(0, 8000).Select(i => "<DtPupils>" + i.ToString("D5") + "</DtPupils>"));
 
-            List<string> parts = new List<string>();
+            List<Dictionary<string, string>> parts = new List<Dictionary<string, string>>();
             Assert.True(Throw(data, parts, (part, count) => part == "2a3" && count == 1 ? "Part Required: 1" : "OK"));
-            Assert.Equal(new[] { "1a3", "2a3", "1a3", "2a3", "3a3" }, parts.Select(p => p.Substring(0, 3)));
-            Assert.Equal(data, string.Concat(parts.Skip(2).Select(p => WebUtility.UrlDecode(p.Substring(p.IndexOf("XMLDOC=") + 7)))));
+            Assert.Equal(new[] { "1a3", "2a3", "1a3", "2a3", "3a3" }, parts.Select(p => p["PART"]));
+            Assert.Equal(data, string.Concat(parts.Skip(2).Select(p => p["XMLDOC"])));
 
             parts.Clear();
             Assert.False(Throw(data, parts, (part, count) => "ERROR: missing eid"));
-            Assert.Equal(new[] { "1a3" }, parts.Select(p => p.Substring(0, 3)));
+            Assert.Equal(new[] { "1a3" }, parts.Select(p => p["PART"]));
         }
 
         /// <summary>Sends data with the extractor's thrower to a server answering each part with
-        /// answer(part, times seen); each part arrives as "PART ... XMLDOC=chunk".</summary>
-        private static bool Throw(string data, List<string> parts, Func<string, int, string> answer)
+        /// answer(part, times seen); each part arrives as a form with PART and XMLDOC.</summary>
+        private static bool Throw(string data, List<Dictionary<string, string>> parts, Func<string, int, string> answer)
         {
             int port = School.FreePort();
-            HttpListener listener = new HttpListener();
-            listener.Prefixes.Add("http://localhost:" + port + "/");
-            listener.Start();
-            System.Threading.Thread server = new System.Threading.Thread(() =>
-            {
-                try
-                {
-                    while (true)
-                    {
-                        HttpListenerContext context = listener.GetContext();
-                        string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
-                        string part = body.Substring(body.IndexOf("PART=") + 5);
-                        lock (parts) parts.Add(part);
-                        string name = part.Substring(0, part.IndexOf('&'));
-                        byte[] reply = Encoding.UTF8.GetBytes("<STATUS>" + answer(name, parts.Count(p => p.StartsWith(name + "&"))) + "</STATUS>");
-                        context.Response.KeepAlive = false;
-                        context.Response.OutputStream.Write(reply, 0, reply.Length);
-                        context.Response.Close();
-                    }
-                }
-                catch (Exception) { }
-            });
-            server.Start();
-            try
+            using (new FormServer(port, (path, form) => { parts.Add(form); return "<STATUS>" + answer(form["PART"], parts.Count(p => p["PART"] == form["PART"])) + "</STATUS>"; }))
             {
                 Type type = typeof(MISExtractor.Global).Assembly.GetType("MISExtractor.MISDataThrower");
                 object thrower = Activator.CreateInstance(type);
@@ -660,11 +637,6 @@ namespace Tests
                 type.GetMethod("Target").Invoke(thrower, new object[] { "localhost:" + port });
                 type.GetMethod("ThrowData").Invoke(thrower, null);
                 return (bool)type.GetProperty("Success").GetValue(thrower);
-            }
-            finally
-            {
-                listener.Stop();
-                server.Join();
             }
         }
     }

@@ -24,17 +24,9 @@ namespace Tests
 
         public static string Program(string exe, string arguments, string workingFolder)
         {
-            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(Bin, exe) + "\" " + arguments);
-            psi.WorkingDirectory = workingFolder;
-            psi.UseShellExecute = false;
-            psi.RedirectStandardOutput = true;
-            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
-            using (Process process = Process.Start(psi))
-            {
-                string output = process.StandardOutput.ReadToEnd();
-                process.WaitForExit();
-                return output;
-            }
+            string output;
+            ExitCode(exe, arguments, workingFolder, out output);
+            return output;
         }
 
         /// <summary>Like Program, and gives the program's exit code.</summary>

@@ -11,15 +11,15 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>A server on this machine that answers each request with answer(path) and keeps each form
-    /// it receives, its fields decoded as a PHP server decodes them.</summary>
+    /// <summary>A server on this machine that answers each request with answer(path, form) and keeps each
+    /// form it receives, its fields decoded as a PHP server decodes them.</summary>
     internal sealed class FormServer : IDisposable
     {
         public readonly List<Dictionary<string, string>> Forms = new List<Dictionary<string, string>>();
         private readonly HttpListener listener = new HttpListener();
         private readonly Thread thread;
 
-        public FormServer(int port, Func<string, string> answer)
+        public FormServer(int port, Func<string, Dictionary<string, string>, string> answer)
         {
             listener.Prefixes.Add("http://localhost:" + port + "/");
             listener.Start();
@@ -34,7 +34,7 @@ namespace Tests
                         foreach (string pair in new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd().Split('&'))
                             form[WebUtility.UrlDecode(pair.Split('=')[0])] = WebUtility.UrlDecode(pair.Substring(pair.IndexOf('=') + 1));
                         lock (Forms) Forms.Add(form);
-                        byte[] reply = Encoding.UTF8.GetBytes(answer(context.Request.Url.AbsolutePath));
+                        byte[] reply = Encoding.UTF8.GetBytes(answer(context.Request.Url.AbsolutePath, form));
                         context.Response.KeepAlive = false;
                         context.Response.OutputStream.Write(reply, 0, reply.Length);
                         context.Response.Close();
@@ -84,7 +84,7 @@ namespace Tests
             settings.FrogServer = "localhost:" + port;
             string folder = Run.NewFolder();
             File.WriteAllBytes(Path.Combine(folder, "1001.jpg"), image);
-            using (FormServer server = new FormServer(port, path => "<STATUS>OK</STATUS>"))
+            using (FormServer server = new FormServer(port, (path, form) => "<STATUS>OK</STATUS>"))
             {
                 ThrowData(Thrower("MISDataThrower"), xml);
                 ThrowData(Thrower("MISAttendanceThrower"), xml);
@@ -139,7 +139,7 @@ namespace Tests
                 string config = File.ReadAllText(Path.Combine(school.Install, "config.xml"));
                 int port = int.Parse(XElement.Load(Path.Combine(school.Install, "config.xml")).Element("FrogServer").Value.Split(':')[1]);
                 string log;
-                using (new FormServer(port, path => path == "/version_check.phtml" ? "90011" : path == "/catch.phtml" ? "<STATUS>ERROR</STATUS>" : "REFUSED"))
+                using (new FormServer(port, (path, form) => path == "/version_check.phtml" ? "90011" : path == "/catch.phtml" ? "<STATUS>ERROR</STATUS>" : "REFUSED"))
                     log = school.Start(job);
 
                 Assert.Contains(logged, log);
