@@ -186,15 +186,12 @@ namespace FDP.Documents
 
         private Document Build(XmlNode data)
         {
-            Document d = new Document();
-            return d;
+            return new Document();
         }
 
         private string GetFileType(string fileName)
         {
-            string content = GetMimeType(Path.GetExtension(fileName));
-
-            return content;
+            return GetMimeType(Path.GetExtension(fileName));
         }
 
 
