@@ -60,8 +60,7 @@ namespace SIMSExtractorApp
         /// </summary>
         private void lnkErrorReport_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            frmReport fr = new frmReport();
-            fr.Show();
+            new frmReport().Show();
         }
     }
 }
