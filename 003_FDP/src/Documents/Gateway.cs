@@ -49,12 +49,12 @@ namespace FDP.Documents
         {
             // Matches every character outside letters, digits, dot, space and hyphen; these are
             // stripped from the description.
-            Regex r = new Regex("[^a-zA-Z0-9. -]");
+            Regex disallowed = new Regex("[^a-zA-Z0-9. -]");
 
             LanroMex.Fdp.Request.Requests.Imports.Documents.Import document_request = new LanroMex.Fdp.Request.Requests.Imports.Documents.Import();
             document_request.Data.Document.ExternalId = document.ExternalId;
             document_request.Data.Document.Name = fileName;
-            document_request.Data.Document.Description = r.Replace(document.Description, "");
+            document_request.Data.Document.Description = disallowed.Replace(document.Description, "");
             document_request.Data.Document.CategoryName = document.CategoryName;
             // Throws if document.User was never set, since User starts null.
             document_request.Data.Document.UserUuid = document.User.Uuid;
@@ -204,15 +204,15 @@ namespace FDP.Documents
         {
             string result = "application/unknown";
 
-            Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.ClassesRoot;
-            Microsoft.Win32.RegistryKey rk2 = rk.OpenSubKey(extension.ToLower());
+            Microsoft.Win32.RegistryKey classesRoot = Microsoft.Win32.Registry.ClassesRoot;
+            Microsoft.Win32.RegistryKey extensionKey = classesRoot.OpenSubKey(extension.ToLower());
 
-            if (rk2 != null)
+            if (extensionKey != null)
             {
-                object content_type = rk2.GetValue("Content Type");
+                object content_type = extensionKey.GetValue("Content Type");
                 if (content_type != null)
                     result = content_type.ToString();
-                rk2.Close();
+                extensionKey.Close();
             }
 
             // The server expects its own type name for PDF files rather than the MIME type.
