@@ -181,7 +181,7 @@ namespace SIMSExtractorApp
         private void btnImport_Click(object sender, EventArgs e)
         {
             // Keeps the Import button and the other inputs from being used again while the import
-            // tool's arguments are being built and the process is started; line 203 re-enables
+            // tool's arguments are being built and the process is started; the last line re-enables
             // them whether or not the start succeeded.
             pnlMain.Enabled = false;
             string doctypes = String.Empty;
