@@ -214,10 +214,8 @@ namespace Documents
 
         public FDP.User GetFDPUser(LanvaRa.Student student)
         {
-            FDP.User fdpUser = null;
             // E.g. LEA 123, school 4567, pupil 89 gives "s123/4567/89".
-            fdpUser = fdpServer.Users().GetByExternalId("s" + lea_code + "/" + school_code + "/" + student.Id);
-            return fdpUser;
+            return fdpServer.Users().GetByExternalId("s" + lea_code + "/" + school_code + "/" + student.Id);
         }
 
         public void Import(FDP.Document fdpDocument,
