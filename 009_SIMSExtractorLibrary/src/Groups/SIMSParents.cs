@@ -73,7 +73,7 @@ namespace SIMSExtractorLibrary.Groups
 
             #region PARENTS
             bool validRow;
-            string addressId, parentContactID, parentMergeSource, mainNumber, countryCode, provinceCode;
+            string addressId, parentContactID, houseNumber, houseName, postCode, title;
             foreach (string[] arrRow in resultSet)
             {
                 try
@@ -107,19 +107,19 @@ namespace SIMSExtractorLibrary.Groups
                             // skipped.
                             parentID = Global.Get().PupilMergeIds[arrRow[0]].ToString();
                                                        
-                            parentMergeSource = arrRow[16];
-                            mainNumber = arrRow[17].ToString().Replace(" ", "");
-                            countryCode = arrRow[23].ToString().Replace(" ", "");
+                            houseNumber = arrRow[16];
+                            houseName = arrRow[17].ToString().Replace(" ", "");
+                            postCode = arrRow[23].ToString().Replace(" ", "");
 							
-                            provinceCode = arrRow[6];
+                            title = arrRow[6];
                             string memberFirstName = arrRow[8].ToString().Replace("'", "");
                             memberFirstName = memberFirstName.Replace(" ", "");
                             string memberLastName = arrRow[7].ToString().Replace("'", "");
                             memberLastName = memberLastName.Replace(" ", "");
-                            // The merge contact id joins title, column 16, the main number, column
+                            // The merge contact id joins title, column 16, column 17, column
                             // 23 and the cleaned names, for example "Mr" + "12" + "0123" + "AB1" +
                             // "Jo" + "Smith" gives "Mr120123AB1JoSmith" before base64 encoding.
-                            parentContactID = provinceCode + parentMergeSource + mainNumber + countryCode + memberFirstName + memberLastName;
+                            parentContactID = title + houseNumber + houseName + postCode + memberFirstName + memberLastName;
                             parentContactID = parentContactID.Replace(" ", "");
                             // base64 encode
                             parentContactID = Encryptor.Get().Base64(parentContactID);
