@@ -73,14 +73,14 @@ namespace SIMSExtractorLibrary.Groups
 
             Global.Get().RunReportTest(columnsCount, reportData, simsPermissions);
 
-            int refee;
+            int aspectRef;
 
             string notes;
 
             foreach (String[] value in reportData)
             {
-                refee = 0;
-                Int32.TryParse(value[0], out refee);
+                aspectRef = 0;
+                Int32.TryParse(value[0], out aspectRef);
 
                 notes = value[9].ToLower();
 

@@ -48,26 +48,26 @@ namespace SIMSExtractorLibrary.Groups
 
         public override int RunTest()
         {
-            List<string[]> departments = Global.Get().PopulateFromReport(this.groupTable.TableName);
+            List<string[]> subjects = Global.Get().PopulateFromReport(this.groupTable.TableName);
             // Checks that the report has 3 columns and that permissions allow it.
-            Global.Get().RunReportTest(this.columnsCount, departments, this.simsPermissions);
-            return departments.Count;
+            Global.Get().RunReportTest(this.columnsCount, subjects, this.simsPermissions);
+            return subjects.Count;
         }
 
         protected override void RunDebug(bool full)
         {
             this.WriteToDebug("Extracting Subjects: Reports");
-            List<string[]> depts = new List<string[]>();
+            List<string[]> subjects = new List<string[]>();
             try
             {
-                depts = Global.Get().PopulateFromReport(this.groupTable.TableName);
-                Global.Get().RunReportTest(this.columnsCount, depts, this.simsPermissions);
+                subjects = Global.Get().PopulateFromReport(this.groupTable.TableName);
+                Global.Get().RunReportTest(this.columnsCount, subjects, this.simsPermissions);
             }
             catch (Exception ex)
             {
                 this.WriteToDebug("ERROR::" + ex.Message);
             }
-            this.WriteToDebug("Total: " + depts.Count.ToString());
+            this.WriteToDebug("Total: " + subjects.Count.ToString());
         }
 
         protected override void PreRequirements(string[] args)

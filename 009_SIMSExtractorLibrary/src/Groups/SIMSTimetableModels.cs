@@ -111,16 +111,16 @@ namespace SIMSExtractorLibrary.Groups
         protected override void RunDebug(bool full)
         {
             this.WriteToDebug("Extracting Timetable Models: Report");
-            List<string[]> templates = new List<string[]>();
+            List<string[]> models = new List<string[]>();
             try
             {
-                templates = this.GetValues();
+                models = this.GetValues();
             }
             catch (Exception ex)
             {
                 this.WriteToDebug("ERROR::" + ex.Message);
             }
-            this.WriteToDebug("Total: " + templates.Count.ToString());
+            this.WriteToDebug("Total: " + models.Count.ToString());
         }
 
         protected override void PreRequirements(string[] args)
