@@ -96,17 +96,17 @@ namespace SIMSExtractorLibrary.Groups
                 {
                     if (MISExtractor.Global.Get().Merge)
                     {
-                        string MemberFirstName = arrRow[5].ToString();
-                        MemberFirstName = MemberFirstName.Replace("'", "");
+                        string memberSurname = arrRow[5].ToString();
+                        memberSurname = memberSurname.Replace("'", "");
                         if (!Global.Get().PupilMergeIds.ContainsKey(arrRow[0]))
                         {
-                            // The merge id is UPN plus forename with apostrophes removed, for
+                            // The merge id is UPN plus surname with apostrophes removed, for
                             // example "A123" + "O'Neil" gives "A123ONeil"; the first id stored for
                             // a pupil is kept.
-                            Global.Get().PupilMergeIds.Add(arrRow[0], arrRow[12] + MemberFirstName);
+                            Global.Get().PupilMergeIds.Add(arrRow[0], arrRow[12] + memberSurname);
                         }
 
-                        pupilID = arrRow[12] + MemberFirstName;
+                        pupilID = arrRow[12] + memberSurname;
                     }
                     else
                     {
