@@ -9,7 +9,7 @@ namespace SIMSExtractorLibrary.Classes
         private string name = string.Empty;
         private string reference = string.Empty;
         private string code = string.Empty;
-        private string group_reference = string.Empty;
+        private string groupReference = string.Empty;
 
         public string Name
         {
@@ -55,11 +55,11 @@ namespace SIMSExtractorLibrary.Classes
         {
             get
             {
-                return this.group_reference;
+                return this.groupReference;
             }
             set
             {
-                this.group_reference = value;
+                this.groupReference = value;
             }
         }
 

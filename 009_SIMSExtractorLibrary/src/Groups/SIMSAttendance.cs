@@ -26,7 +26,7 @@ namespace SIMSExtractorLibrary.Groups
             try
             {
                 // extraction could take too long, split it per letter and per historical time
-                List<Pupil> Lettered = new List<Pupil>();
+                List<Pupil> lettered = new List<Pupil>();
 
                 char first = Char.Parse("A");
                 char end = Char.Parse("Z");
@@ -35,7 +35,7 @@ namespace SIMSExtractorLibrary.Groups
 
                 for (char letter = first; letter <= end; letter++)
                 {
-                    Lettered.Clear();
+                    lettered.Clear();
                     //Process Pupils
                     Console.Write(letter.ToString());
                     foreach (Pupil value in Global.Get().PupilsList)
@@ -46,11 +46,11 @@ namespace SIMSExtractorLibrary.Groups
                         if (letter == initial || (letter == end && (initial < first || initial > end)))
                         {
                             Console.Write("s");
-                            Lettered.Add(value);
+                            lettered.Add(value);
                         }
                     }
 
-                    foreach (AttendanceLesson classAbsence in Pupils.Get().GetLessonAttendance(DateTime.Now, DateTime.Now, Lettered))
+                    foreach (AttendanceLesson classAbsence in Pupils.Get().GetLessonAttendance(DateTime.Now, DateTime.Now, lettered))
                     {
                         try
                         {
@@ -143,7 +143,7 @@ namespace SIMSExtractorLibrary.Groups
             try
             {
                 // extraction could take too long, split it per letter and per historical time
-                List<Pupil> Lettered = new List<Pupil>();
+                List<Pupil> lettered = new List<Pupil>();
                 char first = Char.Parse("A");
                 char end = Char.Parse("Z");
 
@@ -154,7 +154,7 @@ namespace SIMSExtractorLibrary.Groups
 
                 for (char letter = first; letter <= end; letter++)
                 {
-                    Lettered.Clear();
+                    lettered.Clear();
                     //Process Pupils
                     Console.Write(letter.ToString());
                     foreach (Pupil value in Global.Get().PupilsList)
@@ -164,11 +164,11 @@ namespace SIMSExtractorLibrary.Groups
                         if (letter == initial || (letter == end && (initial < first || initial > end)))
                         {
                             Console.Write("s");
-                            Lettered.Add(value);
+                            lettered.Add(value);
                         }
                     }
 
-                    foreach (AttendanceLesson classAbsence in Pupils.Get().GetLessonAttendance(oldestDate, earliestDate, Lettered))
+                    foreach (AttendanceLesson classAbsence in Pupils.Get().GetLessonAttendance(oldestDate, earliestDate, lettered))
                     {
                         try
                         {
@@ -325,7 +325,7 @@ namespace SIMSExtractorLibrary.Groups
             {
                 int counter = 0;
                 // extraction could take too long, split it per letter and per historical time
-                List<Pupil> Lettered = new List<Pupil>();
+                List<Pupil> lettered = new List<Pupil>();
                 char first = Char.Parse("A");
                 char end = Char.Parse("Z");
 
@@ -334,7 +334,7 @@ namespace SIMSExtractorLibrary.Groups
 
                 for (char letter = first; letter <= end; letter++)
                 {
-                    Lettered.Clear();
+                    lettered.Clear();
                     //Process Pupils
                     Console.Write(letter.ToString());
                     foreach (Pupil value in Global.Get().PupilsList)
@@ -344,11 +344,11 @@ namespace SIMSExtractorLibrary.Groups
                         if (letter == initial || (letter == end && (initial < first || initial > end)))
                         {
                             Console.Write("s");
-                            Lettered.Add(value);
+                            lettered.Add(value);
                         }
                     }
 
-                    foreach (AttendanceReg classAbsence in Pupils.Get().GetRegistrationAttendance(oldestDate, earliestDate, Lettered))
+                    foreach (AttendanceReg classAbsence in Pupils.Get().GetRegistrationAttendance(oldestDate, earliestDate, lettered))
                     {
                         try
                         {

@@ -21,8 +21,8 @@ namespace SIMSExtractorLibrary.Groups
             WriteConsoleStart();
             try
             {
-                List<LanvaRa.Timetable.LessonCode> sims_lesson_Codes = Lessons.Get().GetLessonCodes();
-                foreach (LanvaRa.Timetable.LessonCode l in sims_lesson_Codes)
+                List<LanvaRa.Timetable.LessonCode> simsLessonCodes = Lessons.Get().GetLessonCodes();
+                foreach (LanvaRa.Timetable.LessonCode l in simsLessonCodes)
                 {
                     Classes.LessonCode lc = new Classes.LessonCode();
                     lc.Mark = l.Mark.ToString();
@@ -56,8 +56,8 @@ namespace SIMSExtractorLibrary.Groups
         /// </summary>
         public override int RunTest()
         {
-            List<LanvaRa.Timetable.LessonCode> sims_lesson_Codes = Lessons.Get().GetLessonCodes();
-            return sims_lesson_Codes.Count;
+            List<LanvaRa.Timetable.LessonCode> simsLessonCodes = Lessons.Get().GetLessonCodes();
+            return simsLessonCodes.Count;
         }
 
         protected override void RunDebug(bool full)

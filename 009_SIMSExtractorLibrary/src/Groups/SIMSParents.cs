@@ -21,16 +21,16 @@ namespace SIMSExtractorLibrary.Groups
         /// <summary>
         /// When true, reads the pre-admission parents report instead of the main one.
         /// </summary>
-        private bool pre_parents = false;
+        private bool preParents = false;
 
         public SIMSParents()
             : base()
         {
         }
 
-        public SIMSParents(bool pre_parents)
+        public SIMSParents(bool preParents)
         {
-            this.pre_parents = pre_parents;
+            this.preParents = preParents;
         }
 
         public override void RunLive()
@@ -41,26 +41,26 @@ namespace SIMSExtractorLibrary.Groups
 
             // The report's parameter file, the one RunReport passes (PARAMS_<report>.xml in the install
             // folder), is rewritten with the current time so that the report runs as of now.
-            string paramsFile = WelsaNo.Application.Get().GetInstallationPath(WelsaNo.Applications.SIMSExtractor) + "PARAMS_" + (pre_parents ? "DtPreParents" : groupTable.TableName) + ".xml";
-            XmlDocument doc_TT = new XmlDocument();
-            doc_TT.Load(paramsFile);
+            string paramsFile = WelsaNo.Application.Get().GetInstallationPath(WelsaNo.Applications.SIMSExtractor) + "PARAMS_" + (preParents ? "DtPreParents" : groupTable.TableName) + ".xml";
+            XmlDocument paramsDoc = new XmlDocument();
+            paramsDoc.Load(paramsFile);
 
-            XmlNode node_names_Date = doc_TT.SelectSingleNode("ReportParameters")
+            XmlNode dateNode = paramsDoc.SelectSingleNode("ReportParameters")
                 .SelectSingleNode("Parameter")
                 .SelectSingleNode("Values")
                 .SelectSingleNode("Date");
 
             // The "s" format gives a sortable date-time, for example 2024-03-01T09:30:00.
-            node_names_Date.InnerXml = DateTime.Now.ToString("s");
+            dateNode.InnerXml = DateTime.Now.ToString("s");
 
-            doc_TT.Save(paramsFile);
+            paramsDoc.Save(paramsFile);
             #endregion
 
             string parentID = string.Empty;
 
             List<string[]> resultSet = new List<string[]>();
 
-            if (pre_parents)
+            if (preParents)
             {
                 WriteToLog("Retrieving Pre Admin Parents");
                 resultSet = Global.Get().PopulateFromReport("DtPreParents", true);
@@ -223,7 +223,7 @@ namespace SIMSExtractorLibrary.Groups
             int total = 0;
             List<string[]> resultSet = new List<string[]>();
 
-            if (pre_parents)
+            if (preParents)
             {
                 resultSet = Global.Get().PopulateFromReport("DtPreParents", true);
             }
@@ -294,7 +294,7 @@ namespace SIMSExtractorLibrary.Groups
             try
             {
                 // Unlike the live run, this always reads the main parents report, whatever
-                // pre_parents is set to.
+                // preParents is set to.
                 List<string[]> resultSet = Global.Get().PopulateFromReport(groupTable.TableName);
                 Global.Get().RunReportTest(columnsCount, resultSet, simsPermissions);
                 bool validRow;

@@ -53,7 +53,7 @@ namespace SIMSExtractorLibrary.Groups
         public List<String[]> GetValues()
         {
             List<String[]> resultSet = Global.Get().PopulateFromReport(groupTable.TableName);
-            List<String[]> resultSet_valid = new List<string[]>();
+            List<String[]> validResultSet = new List<string[]>();
 
             bool validRow;
             DateTime start, end;
@@ -103,13 +103,13 @@ namespace SIMSExtractorLibrary.Groups
                 // on the first day of the year is dropped because the end comparison is strict.
                 if (validRow && end > WelsaNo.School.Get().AcademicYearStart() && start < WelsaNo.School.Get().AcademicYearFinish())
                 {
-                    resultSet_valid.Add(arrRow);
+                    validResultSet.Add(arrRow);
 
                     Global.Get().PeriodEventsList.Add(new Classes.PeriodEvent(arrRow));
                 }
             }
 
-            return resultSet_valid;
+            return validResultSet;
         }
 
         public override int RunTest()

@@ -58,7 +58,7 @@ namespace SIMSExtractorLibrary.Groups
         public List<PeriodInstance> GetValues()
         {
             List<PeriodInstance> simsPeriodInstances = Timetables.Get().PeriodInstances();
-            List<PeriodInstance> simsPeriodInstances_valid = new List<PeriodInstance>();
+            List<PeriodInstance> validPeriodInstances = new List<PeriodInstance>();
             List<string> validPeriods = new List<string>();
             foreach (Classes.PeriodEvent pe in Global.Get().PeriodEventsList)
             {
@@ -83,12 +83,12 @@ namespace SIMSExtractorLibrary.Groups
 
                     if (validRow)
                     {
-                        simsPeriodInstances_valid.Add(p);
+                        validPeriodInstances.Add(p);
                     }
                 }
             }
 
-            return simsPeriodInstances_valid;
+            return validPeriodInstances;
         }
 
         public override int RunTest()
