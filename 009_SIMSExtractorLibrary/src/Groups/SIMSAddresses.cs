@@ -54,9 +54,7 @@ namespace SIMSExtractorLibrary.Groups
 
         public override int RunTest()
         {
-            int output = Global.Get().AddressList.Count;
-            
-            return output;
+            return Global.Get().AddressList.Count;
         }
 
         protected override void RunDebug(bool full)

@@ -31,8 +31,6 @@ namespace SIMSExtractorLibrary.Groups
                 char first = Char.Parse("A");
                 char end = Char.Parse("Z");
 
-                List<AttendanceLesson> AttendanceLessons = new List<AttendanceLesson>();
-
                 for (char letter = first; letter <= end; letter++)
                 {
                     lettered.Clear();
@@ -147,8 +145,6 @@ namespace SIMSExtractorLibrary.Groups
                 char first = Char.Parse("A");
                 char end = Char.Parse("Z");
 
-
-                List<AttendanceLesson> classAbsences = new List<AttendanceLesson>();
 
                 int counter = 0;
 
@@ -329,8 +325,6 @@ namespace SIMSExtractorLibrary.Groups
                 char first = Char.Parse("A");
                 char end = Char.Parse("Z");
 
-
-                List<AttendanceReg> classAbsences = new List<AttendanceReg>();
 
                 for (char letter = first; letter <= end; letter++)
                 {

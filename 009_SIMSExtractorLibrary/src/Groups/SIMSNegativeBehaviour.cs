@@ -143,8 +143,7 @@ namespace SIMSExtractorLibrary.Groups
             int output = 0;
 
             // ############ START ################
-            List<LanvaRa.Behaviour.NegativeBehaviour> negativeBehaviour = default(List<LanvaRa.Behaviour.NegativeBehaviour>);
-            negativeBehaviour = LanvaRa.Global.Get().NegativeBehaviour(MISExtractor.Global.Get().NegativeBehaviourDateFrom(), MISExtractor.Global.Get().NegativeBehaviourDateTo());
+            List<LanvaRa.Behaviour.NegativeBehaviour> negativeBehaviour = LanvaRa.Global.Get().NegativeBehaviour(MISExtractor.Global.Get().NegativeBehaviourDateFrom(), MISExtractor.Global.Get().NegativeBehaviourDateTo());
 
             output = negativeBehaviour.Count;
             // ############ END ################

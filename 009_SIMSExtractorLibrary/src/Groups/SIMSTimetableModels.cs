@@ -50,13 +50,11 @@ namespace SIMSExtractorLibrary.Groups
                     // finish, so a model with blank dates counts as current for the whole year.
                     DateTime startDate = DateTime.MinValue;
                     DateTime endDate = DateTime.MaxValue;
-                    bool sdt = DateTime.TryParse(val[2], out startDate);
-                    if (!sdt)
+                    if (!DateTime.TryParse(val[2], out startDate))
                     {
                         startDate = WelsaNo.School.Get().AcademicYearStart();
                     }
-                    bool edt = DateTime.TryParse(val[3], out endDate);
-                    if (!edt)
+                    if (!DateTime.TryParse(val[3], out endDate))
                     {
                         endDate = WelsaNo.School.Get().AcademicYearFinish();
                     }
