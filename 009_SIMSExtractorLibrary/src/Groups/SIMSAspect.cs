@@ -35,7 +35,7 @@ namespace SIMSExtractorLibrary.Groups
                     row["Description"] = value[2];
                     // An empty grade set leaves GradesetId unset instead of writing a bare school
                     // reference.
-                    if (value[3].ToString().Length > 0)
+                    if (value[3].Length > 0)
                     {
                         row["GradesetId"] = WelsaNo.School.Get().SchoolReference() + value[3];
                     }
@@ -50,7 +50,7 @@ namespace SIMSExtractorLibrary.Groups
                     // first.
                     if (notes.ToLower().Contains("export") && notes.ToLower().Contains("frog") || Global.Get().TemplateAspectIds.Contains(value[0]))//Only export aspects with the correct key words
                     {
-                        Global.Get().AspectsList.Add(value[0].ToString());
+                        Global.Get().AspectsList.Add(value[0]);
                         // Write the row to the XML file
                         base.WriteRowToXML(row);
                     }
@@ -88,7 +88,7 @@ namespace SIMSExtractorLibrary.Groups
                 // count can be lower than the live run.
                 if (notes.ToLower().Contains("export") && notes.ToLower().Contains("frog"))  // Only export aspects with the correct key words
                 {
-                    Global.Get().AspectsList.Add(value[0].ToString());
+                    Global.Get().AspectsList.Add(value[0]);
                 }
             }
 
@@ -112,7 +112,7 @@ namespace SIMSExtractorLibrary.Groups
                     notes = value[9].ToLower();
                     if (notes.ToLower().Contains("export") && notes.ToLower().Contains("frog"))// Only export aspects with the correct key words
                     {
-                        Global.Get().AspectsList.Add(value[0].ToString());
+                        Global.Get().AspectsList.Add(value[0]);
                     }
                 }
             }

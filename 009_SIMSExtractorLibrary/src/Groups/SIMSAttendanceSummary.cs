@@ -41,7 +41,7 @@ namespace SIMSExtractorLibrary.Groups
                     {
                         continue;
                     }
-                    pupilId = Global.Get().PupilMergeIds[row[0].ToString()].ToString();
+                    pupilId = Global.Get().PupilMergeIds[row[0]].ToString();
                 }
                 else
                 {

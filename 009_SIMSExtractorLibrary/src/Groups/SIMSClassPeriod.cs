@@ -138,7 +138,7 @@ namespace SIMSExtractorLibrary.Groups
 
                     if (MISExtractor.Global.Get().IsDebug)
                     {
-                        WriteToDebugOnly((row[1].ToString() + ": Group ID: " + row[0].ToString() + " Period ID: " + row[2].ToString() + " Teacher ID: " + row[6].ToString() + " " + row[4].ToString() + " " + row[5]));
+                        WriteToDebugOnly((row[1] + ": Group ID: " + row[0] + " Period ID: " + row[2] + " Teacher ID: " + row[6] + " " + row[4] + " " + row[5]));
                     }
                 }
             }

@@ -107,11 +107,11 @@ namespace SIMSExtractorLibrary.Groups
                         {
                             // Pupils without a merge id are skipped here, as in the year group
                             // loop above.
-                            if (!Global.Get().PupilMergeIds.ContainsKey(arrRow[1].ToString()))
+                            if (!Global.Get().PupilMergeIds.ContainsKey(arrRow[1]))
                             {
                                 continue;
                             }
-                            pupilID = Global.Get().PupilMergeIds[arrRow[1].ToString()].ToString();
+                            pupilID = Global.Get().PupilMergeIds[arrRow[1]].ToString();
                         }
                         else
                         {

@@ -108,13 +108,13 @@ namespace SIMSExtractorLibrary.Groups
                             parentID = Global.Get().PupilMergeIds[arrRow[0]].ToString();
                                                        
                             houseNumber = arrRow[16];
-                            houseName = arrRow[17].ToString().Replace(" ", "");
-                            postCode = arrRow[23].ToString().Replace(" ", "");
+                            houseName = arrRow[17].Replace(" ", "");
+                            postCode = arrRow[23].Replace(" ", "");
 							
                             title = arrRow[6];
-                            string memberFirstName = arrRow[8].ToString().Replace("'", "");
+                            string memberFirstName = arrRow[8].Replace("'", "");
                             memberFirstName = memberFirstName.Replace(" ", "");
-                            string memberLastName = arrRow[7].ToString().Replace("'", "");
+                            string memberLastName = arrRow[7].Replace("'", "");
                             memberLastName = memberLastName.Replace(" ", "");
                             // The merge contact id joins title, column 16, column 17, column
                             // 23 and the cleaned names, for example "Mr" + "12" + "0123" + "AB1" +
@@ -125,15 +125,15 @@ namespace SIMSExtractorLibrary.Groups
                             parentContactID = Encryptor.Get().Base64(parentContactID);
 
                             // The first contact id stored for a contact is kept for later merges.
-                            if (!Global.Get().ParentMergeIds.ContainsKey(arrRow[2].ToString()))
+                            if (!Global.Get().ParentMergeIds.ContainsKey(arrRow[2]))
                             {
-                                Global.Get().ParentMergeIds.Add(arrRow[2].ToString(), parentContactID);
+                                Global.Get().ParentMergeIds.Add(arrRow[2], parentContactID);
                             }
                         }
                         else
                         {
-                            parentID = WelsaNo.School.Get().SchoolReference() + arrRow[0].ToString();
-                            parentContactID = WelsaNo.School.Get().SchoolReference() + arrRow[2].ToString();
+                            parentID = WelsaNo.School.Get().SchoolReference() + arrRow[0];
+                            parentContactID = WelsaNo.School.Get().SchoolReference() + arrRow[2];
                         }
                         DataRow nRow = groupTable.NewRow();
                         nRow["StudentID"] = parentID;

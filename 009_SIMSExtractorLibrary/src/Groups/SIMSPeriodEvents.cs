@@ -95,7 +95,7 @@ namespace SIMSExtractorLibrary.Groups
                 {
                     pe = new PeriodEvent(arrRow);
 
-                    WriteToDebugOnly(pe.ID + ": " + pe.Name + " " + start.ToString() + " " + end.ToString() + " TimetableId: " + arrRow[3].ToString() + " DayId: " + arrRow[4].ToString() + " :: IsValid: " + validRow);
+                    WriteToDebugOnly(pe.ID + ": " + pe.Name + " " + start.ToString() + " " + end.ToString() + " TimetableId: " + arrRow[3] + " DayId: " + arrRow[4] + " :: IsValid: " + validRow);
                 }
 
 

@@ -96,7 +96,7 @@ namespace SIMSExtractorLibrary.Groups
                 {
                     if (MISExtractor.Global.Get().Merge)
                     {
-                        string memberSurname = arrRow[5].ToString();
+                        string memberSurname = arrRow[5];
                         memberSurname = memberSurname.Replace("'", "");
                         if (!Global.Get().PupilMergeIds.ContainsKey(arrRow[0]))
                         {

@@ -36,7 +36,7 @@ namespace SIMSExtractorLibrary.Groups
                     if (MISExtractor.Global.Get().Merge && !Global.Get().PupilMergeIds.ContainsKey(s[2]))
                         continue;
                     if (MISExtractor.Global.Get().Merge)
-                        studentId = Global.Get().PupilMergeIds[s[2].ToString()].ToString();
+                        studentId = Global.Get().PupilMergeIds[s[2]].ToString();
                     else
                         studentId = WelsaNo.School.Get().SchoolReference() + s[2];
                     DataRow dr = groupTable.NewRow();

@@ -86,10 +86,10 @@ namespace SIMSExtractorLibrary.Groups
                     }
                     if (MISExtractor.Global.Get().IsDebug)
                     {
-                        this.WriteToDebug("ID: " + val[0].ToString(), false);
-                        this.WriteToDebug("Model Name: " + val[1].ToString(), false);
-                        this.WriteToDebug("Start Date: " + val[2].ToString(), false);
-                        this.WriteToDebug("End Date: " + val[3].ToString(), true);
+                        this.WriteToDebug("ID: " + val[0], false);
+                        this.WriteToDebug("Model Name: " + val[1], false);
+                        this.WriteToDebug("Start Date: " + val[2], false);
+                        this.WriteToDebug("End Date: " + val[3], true);
                     }
                 }
                 catch (Exception ex)
