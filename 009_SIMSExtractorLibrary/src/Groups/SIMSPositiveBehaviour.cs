@@ -46,9 +46,9 @@ namespace SIMSExtractorLibrary.Groups
 
                     // This loop only breaks on a match; the result is not used, so every event is
                     // still written.
-                    foreach (Classes.PositiveBehaviour pbb in Global.Get().PositiveBehaviourList)
+                    foreach (Classes.PositiveBehaviour behaviourRef in Global.Get().PositiveBehaviourList)
                     {
-                        if (pbb.BehaviourId == behaviourID)
+                        if (behaviourRef.BehaviourId == behaviourID)
                         {
                             break;
                         }
@@ -120,8 +120,8 @@ namespace SIMSExtractorLibrary.Groups
                     try
                     {
                         WriteRowToXML(newRow);
-                        Classes.PositiveBehaviour pbLocal = new Classes.PositiveBehaviour(behaviourID, pb.PupilID);
-                        Global.Get().PositiveBehaviourList.Add(pbLocal);
+                        Classes.PositiveBehaviour behaviour = new Classes.PositiveBehaviour(behaviourID, pb.PupilID);
+                        Global.Get().PositiveBehaviourList.Add(behaviour);
                     }
                     catch (Exception ex)
                     {
