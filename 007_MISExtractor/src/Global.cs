@@ -1375,9 +1375,7 @@ namespace MISExtractor
 
         public DateTime PositiveBehaviourDateFrom()
         {
-            DateTime DateFrom = BehaviourDateFrom(positiveBehaviourFrom);
-
-            return DateFrom;
+            return BehaviourDateFrom(positiveBehaviourFrom);
         }
 
         /// <summary>
@@ -1391,9 +1389,7 @@ namespace MISExtractor
 
         public DateTime NegativeBehaviourDateFrom()
         {
-            DateTime DateFrom = BehaviourDateFrom(negativeBehaviourFrom);
-
-            return DateFrom;
+            return BehaviourDateFrom(negativeBehaviourFrom);
         }
 
         public DateTime NegativeBehaviourDateTo()
@@ -1860,7 +1856,7 @@ namespace MISExtractor
                 XmlNodeList nodeList = xmlReadDoc.GetElementsByTagName("Data");
                 foreach (XmlNode node in nodeList)
                 {
-                    XmlAttribute xAtt = (XmlAttribute)node.Attributes["Group"];
+                    XmlAttribute xAtt = node.Attributes["Group"];
 
                     // A Group value that matches none of the constants is ignored, and its
                     // retrieve flag stays at its earlier value. That is false unless it was set

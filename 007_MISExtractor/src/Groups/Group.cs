@@ -106,7 +106,7 @@ namespace MISExtractor.Groups
                 {
                     colItemCount++;
                     stage = "c";
-                    Global.Get().XMLTextWriter.WriteStartElement(dataColumn.ColumnName.ToString().Replace("\"", "&#34;"), "");
+                    Global.Get().XMLTextWriter.WriteStartElement(dataColumn.ColumnName.Replace("\"", "&#34;"), "");
                     stage = "d";
                     Global.Get().XMLTextWriter.WriteString(row[dataColumn].ToString());
                     stage = "e";
