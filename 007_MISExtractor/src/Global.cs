@@ -75,7 +75,7 @@ namespace MISExtractor
         private string logName = "Logs/log.txt";
         private string yearLimit = "";
 
-        private WelsaNo.MIS.MISApplication misApplcation;
+        private WelsaNo.MIS.MISApplication misApplication;
 
         private XmlTextWriter xmlTextWriter;
         private string throwXMLFilename = "throw.xml";
@@ -332,8 +332,8 @@ namespace MISExtractor
 
         public WelsaNo.MIS.MISApplication MISApplication
         {
-            get { return misApplcation; }
-            set { misApplcation = value; }
+            get { return misApplication; }
+            set { misApplication = value; }
         }
 
         public global::MISExtractor.Groups.MISAddress Addresses
@@ -1494,20 +1494,20 @@ namespace MISExtractor
                             break;
 
                         case "oauthprivate":
-                            string consumerKey = xNode.InnerText;
+                            string encryptedPrivateKey = xNode.InnerText;
 
-                            if (consumerKey.Length > 0)
+                            if (encryptedPrivateKey.Length > 0)
                             {
-                                this.oauth_private_key = Decryptor.Get().Decrypt(consumerKey, Global.Get().PasswordKey);
+                                this.oauth_private_key = Decryptor.Get().Decrypt(encryptedPrivateKey, Global.Get().PasswordKey);
                             }
                             break;
 
                         case "oauthpublic":
-                            string consumerSecret = xNode.InnerText;
+                            string encryptedPublicKey = xNode.InnerText;
 
-                            if (consumerSecret.Length > 0)
+                            if (encryptedPublicKey.Length > 0)
                             {
-                                this.oauth_public_key = Decryptor.Get().Decrypt(consumerSecret, Global.Get().PasswordKey);
+                                this.oauth_public_key = Decryptor.Get().Decrypt(encryptedPublicKey, Global.Get().PasswordKey);
                             }
                             break;
 
@@ -1664,20 +1664,20 @@ namespace MISExtractor
                             break;
 
                         case "oauthprivate":
-                            string consumerKey = xNode.InnerText;
+                            string encryptedPrivateKey = xNode.InnerText;
 
-                            if (consumerKey.Length > 0)
+                            if (encryptedPrivateKey.Length > 0)
                             {
-                                this.oauth_private_key = Decryptor.Get().Decrypt(consumerKey, Global.Get().PasswordKey);
+                                this.oauth_private_key = Decryptor.Get().Decrypt(encryptedPrivateKey, Global.Get().PasswordKey);
                             }
                             break;
 
                         case "oauthpublic":
-                            string consumerSecret = xNode.InnerText;
+                            string encryptedPublicKey = xNode.InnerText;
 
-                            if (consumerSecret.Length > 0)
+                            if (encryptedPublicKey.Length > 0)
                             {
-                                this.oauth_public_key = Decryptor.Get().Decrypt(consumerSecret, Global.Get().PasswordKey);
+                                this.oauth_public_key = Decryptor.Get().Decrypt(encryptedPublicKey, Global.Get().PasswordKey);
                             }
                             break;
 
@@ -2254,27 +2254,27 @@ namespace MISExtractor
 
         /// <summary>
         /// Returns the retrieve flag for one Data group. It uses the first child named exactly
-        /// "Retrieve", and the match is case-sensitive. If there is no such child, xR stays null
+        /// "Retrieve", and the match is case-sensitive. If there is no such child, retrieveNode stays null
         /// and reading its text throws. That ends ReadConfig's group loop through its catch. Text
         /// other than "true" or "false" gives false.
         /// </summary>
         private bool ParseConfig(XmlNode xmlGroup)
         {
-            XmlNode xR = null;
+            XmlNode retrieveNode = null;
 
             foreach (XmlNode xNode in xmlGroup.ChildNodes)
             {
                 if (xNode.Name == "Retrieve")
                 {
-                    xR = xNode;
+                    retrieveNode = xNode;
                     break;
                 }
             }
 
-            bool bR = false;
-            bool.TryParse(xR.InnerText, out bR);
+            bool retrieve = false;
+            bool.TryParse(retrieveNode.InnerText, out retrieve);
 
-            return bR;
+            return retrieve;
         }
 
         /// <summary>
