@@ -805,13 +805,13 @@ namespace MISExtractor
         /// </summary>
         public void RunHistoricalAttendance()
         {
-            bool rhla = true;
+            bool runLessonAttendance = true;
             if (Global.Get().Merge && !Global.Get().MergeMaster)
             {
-                rhla = false;
+                runLessonAttendance = false;
             }
 
-            if (rhla)
+            if (runLessonAttendance)
             {
                 RunHistoricalLessonAttendance();
             }
@@ -1008,13 +1008,13 @@ namespace MISExtractor
             // merged database.
             if (Global.Get().ValidParentalEngagement)
             {
-                bool rhla = true;
+                bool runAttendance = true;
                 if (Global.Get().Merge && !Global.Get().MergeMaster)
                 {
-                    rhla = false;
+                    runAttendance = false;
                 }
 
-                if (rhla)
+                if (runAttendance)
                 {
                     if (Global.Get().RetrieveAttendanceLessons)
                     {
