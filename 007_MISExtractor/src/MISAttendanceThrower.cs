@@ -261,7 +261,7 @@ namespace MISExtractor
             byte[] originalBytes = utf_encoder.GetBytes(_Data);
             Global.Get().WriteToLog("Data Encrypted.");
 
-            HttpWebRequest TestReq;
+            HttpWebRequest webRequest;
             string serverConnection = string.Empty;
 
             if (Global.Get().UseSSL)
@@ -272,7 +272,7 @@ namespace MISExtractor
 
             Global.Get().WriteToLog("Creating HttpWebRequest for " + serverConnection);
 
-            TestReq = (HttpWebRequest)HttpWebRequest.Create(serverConnection + "/attendance_catch.phtml");
+            webRequest = (HttpWebRequest)HttpWebRequest.Create(serverConnection + "/attendance_catch.phtml");
 
             Global.Get().WriteToLog("HttpWebRequest Created.");
 
@@ -283,19 +283,19 @@ namespace MISExtractor
             if (Global.Get().BypasProxy)
             {
                 Global.Get().WriteToLog("Setting Web Proxy");
-                TestReq.Proxy = new WebProxy("http://proxy.example:3128", true, proxyByPassList);
+                webRequest.Proxy = new WebProxy("http://proxy.example:3128", true, proxyByPassList);
             }
 
 			System.Net.ServicePointManager.Expect100Continue = false;
 			
-			TestReq.Method = "POST";
-            TestReq.ContentType="application/x-www-form-urlencoded";
-            TestReq.ContentLength = originalBytes.Length;
+			webRequest.Method = "POST";
+            webRequest.ContentType="application/x-www-form-urlencoded";
+            webRequest.ContentLength = originalBytes.Length;
 
             Stream requestStream;
             
 			Global.Get().WriteToLog("Creatng Request Stream...");
-            requestStream = TestReq.GetRequestStream();
+            requestStream = webRequest.GetRequestStream();
             Global.Get().WriteToLog("Stream Created.");
             Global.Get().WriteToLog("Writing Data...");
             requestStream.Write(originalBytes, 0, originalBytes.Length);
@@ -304,14 +304,14 @@ namespace MISExtractor
             requestStream.Close();
             Global.Get().WriteToLog("Stream Closed.");
             Global.Get().WriteToLog("Requesting Response...");
-            HttpWebResponse TestResp = (HttpWebResponse)TestReq.GetResponse();
-            Global.Get().WriteToLog("Server Response: " + TestResp.StatusCode);
+            HttpWebResponse webResponse = (HttpWebResponse)webRequest.GetResponse();
+            Global.Get().WriteToLog("Server Response: " + webResponse.StatusCode);
 
-            if (TestResp.StatusCode == HttpStatusCode.OK)
+            if (webResponse.StatusCode == HttpStatusCode.OK)
             {
                 // Get response stream.
                 Global.Get().WriteToLog("Reading Response Stream...");
-                Stream _Response = TestResp.GetResponseStream();
+                Stream _Response = webResponse.GetResponseStream();
 
                 // Read response stream.
                 StreamReader _ResponseRead = new StreamReader(_Response);
@@ -348,7 +348,7 @@ namespace MISExtractor
 
                 Global.Get().WriteToLog("Response successfully read.");
             }
-            TestResp.Close();
+            webResponse.Close();
 
             if (status == "OK")
             {

@@ -208,7 +208,7 @@ namespace MISExtractor
 			
 			string _ElementName;
 			string _Result = "";
-			string _ResultImage = string.Empty;
+			string response = string.Empty;
 			
 			_Result = "";
 			_ElementName = "";
@@ -217,7 +217,7 @@ namespace MISExtractor
 			UTF8Encoding encoding = new UTF8Encoding();
 			Byte[] byteArray = encoding.GetBytes(_Data);
 			
-			System.Net.HttpWebRequest sWR;
+			System.Net.HttpWebRequest webRequest;
 			string _PostString = string.Empty;
 			
 			if (_SSL || Global.Get().UseSSL)
@@ -229,7 +229,7 @@ namespace MISExtractor
 				_PostString = "http://" + _TargetServer;
 			}
 			
-			sWR = (System.Net.HttpWebRequest)(WebRequest.Create(_PostString + "/catch.phtml"));
+			webRequest = (System.Net.HttpWebRequest)(WebRequest.Create(_PostString + "/catch.phtml"));
 			
 			Global.Get().WriteToLog("HttpWebRequest Created.");
 
@@ -238,53 +238,53 @@ namespace MISExtractor
 			if (Global.Get().BypasProxy)
 			{
 				Global.Get().WriteToLog("Setting Web Proxy");
-				sWR.Proxy = new WebProxy("http://proxy.example:3128",true, BypassList);
+				webRequest.Proxy = new WebProxy("http://proxy.example:3128",true, BypassList);
 			}
 			
 			System.Net.ServicePointManager.Expect100Continue = false;
 			
-			sWR.Method = "POST";
-			sWR.ContentType="application/x-www-form-urlencoded";
-			sWR.ContentLength=byteArray.Length;
+			webRequest.Method = "POST";
+			webRequest.ContentType="application/x-www-form-urlencoded";
+			webRequest.ContentLength=byteArray.Length;
 			
-			Stream dataStream = sWR.GetRequestStream();
+			Stream dataStream = webRequest.GetRequestStream();
 			dataStream.Write(byteArray, 0, byteArray.Length);
 			dataStream.Close();
 		
 			System.Net.HttpWebResponse webResponse;
-			webResponse = (HttpWebResponse)sWR.GetResponse();
+			webResponse = (HttpWebResponse)webRequest.GetResponse();
 			if (webResponse.StatusCode == HttpStatusCode.OK)
 			{
-				Stream q;
+				Stream responseStream;
 				
-				q = webResponse.GetResponseStream();
+				responseStream = webResponse.GetResponseStream();
 				StreamReader sr;
-				sr = new StreamReader(q);
-				_ResultImage = sr.ReadToEnd();
-				StringReader s;
-				s = new StringReader(_ResultImage);
-				XmlTextReader r;
-				r = new XmlTextReader(s);
-				r.XmlResolver = null;
+				sr = new StreamReader(responseStream);
+				response = sr.ReadToEnd();
+				StringReader stringReader;
+				stringReader = new StringReader(response);
+				XmlTextReader responseReader;
+				responseReader = new XmlTextReader(stringReader);
+				responseReader.XmlResolver = null;
 				
-				while (r.Read())
+				while (responseReader.Read())
 				{
-				if (r.IsStartElement())
+				if (responseReader.IsStartElement())
 				{
-					_ElementName = r.Name;
+					_ElementName = responseReader.Name;
 					
-					r.Read();
-					if (r.IsStartElement())
+					responseReader.Read();
+					if (responseReader.IsStartElement())
 					 {
-					 	_ElementName = r.Name;
+					 	_ElementName = responseReader.Name;
 					 }
 					
 					if (_ElementName == "STATUS")
 					{
-						_Result = r.ReadString();
+						_Result = responseReader.ReadString();
 					}
 
-					if (r.ReadString()=="1")
+					if (responseReader.ReadString()=="1")
 					{
 						_Resend = true;
 					}
@@ -312,20 +312,20 @@ namespace MISExtractor
 					_Parts = _Result.Split(' ');
 					_NextChunk = Convert.ToInt32(_Parts[2]);
 					Global.Get().WriteToLog("FAILED Part Required: " + _NextChunk);
-					Global.Get().WriteToLog("Response: " + _ResultImage);
+					Global.Get().WriteToLog("Response: " + response);
 				}
 				else if (!_Resend)
 				{
 					_Success = false;
 					Global.Get().WriteToLog("FAILED Resend equals False: " + _NextChunk);
-					Global.Get().WriteToLog("Response: " + _ResultImage);
+					Global.Get().WriteToLog("Response: " + response);
 					_NextChunk = -1;
 				}
 				else
 				{
 					_Success = false;
 					Global.Get().WriteToLog("FAILED: " + _Result);
-					Global.Get().WriteToLog("Response: " + _ResultImage);
+					Global.Get().WriteToLog("Response: " + response);
 				}
 			}
 		}

@@ -19,9 +19,9 @@ namespace MISExtractor
 
                 string reference = WelsaNo.School.Get().SchoolReference() + id.ToString();
 
-                byte[] originaBytes = encoding.GetBytes(reference);
+                byte[] referenceBytes = encoding.GetBytes(reference);
 
-                string post = "id=" + WebUtility.UrlEncode(Convert.ToBase64String(originaBytes)) + "&name=" + WebUtility.UrlEncode(fileName);
+                string post = "id=" + WebUtility.UrlEncode(Convert.ToBase64String(referenceBytes)) + "&name=" + WebUtility.UrlEncode(fileName);
 
                 byte[] imageBuffer;
                 using (FileStream fs = new FileStream(path + @"\" + fileName, FileMode.Open, FileAccess.Read))
@@ -35,7 +35,7 @@ namespace MISExtractor
 
                 byte[] originalBytes = encoding.GetBytes(post);
 
-                HttpWebRequest TestReq;
+                HttpWebRequest webRequest;
 
                 string serverConnection = string.Empty;
 
@@ -44,7 +44,7 @@ namespace MISExtractor
                 else
                     serverConnection = "http://";
 
-                TestReq = (HttpWebRequest)HttpWebRequest.Create(serverConnection + Global.Get().FrogServer + "/photo_catch.phtml");
+                webRequest = (HttpWebRequest)HttpWebRequest.Create(serverConnection + Global.Get().FrogServer + "/photo_catch.phtml");
 
                 #region Proxy Bypass list
                 string[] proxyByPassList = { serverConnection };
@@ -52,29 +52,29 @@ namespace MISExtractor
 
                 if (Global.Get().BypasProxy)
                 {
-                    TestReq.Proxy = new WebProxy("http://proxy.example:3128", true, proxyByPassList);
+                    webRequest.Proxy = new WebProxy("http://proxy.example:3128", true, proxyByPassList);
                 }
 
                 System.Net.ServicePointManager.Expect100Continue = false;
 
-                TestReq.Method = "POST";
-                TestReq.ContentType = "application/x-www-form-urlencoded";
-                TestReq.ContentLength = originalBytes.Length;
+                webRequest.Method = "POST";
+                webRequest.ContentType = "application/x-www-form-urlencoded";
+                webRequest.ContentLength = originalBytes.Length;
 
                 Stream requestStream;
 
-                requestStream = TestReq.GetRequestStream();
+                requestStream = webRequest.GetRequestStream();
                 requestStream.Write(originalBytes, 0, originalBytes.Length);
 
                 requestStream.Close();
 
-                HttpWebResponse TestResp = (HttpWebResponse)TestReq.GetResponse();
+                HttpWebResponse webResponse = (HttpWebResponse)webRequest.GetResponse();
                 string status = string.Empty;
 
-                if (TestResp.StatusCode == HttpStatusCode.OK)
+                if (webResponse.StatusCode == HttpStatusCode.OK)
                 {
                     // Get response stream.
-                    Stream _Response = TestResp.GetResponseStream();
+                    Stream _Response = webResponse.GetResponseStream();
 
                     // Read response stream.
                     StreamReader _ResponseRead = new StreamReader(_Response);
@@ -86,7 +86,7 @@ namespace MISExtractor
                 {
                     Global.Get().WriteToLog(status);
                 }
-                TestResp.Close();
+                webResponse.Close();
 
             }
             catch (Exception sysError)
