@@ -147,7 +147,7 @@ namespace MISExtractor
         {
             Global.Get().WriteToLog("Running in Debug Mode.");
             // The debug writer is opened before ServerValidation and kept open for every group's
-            // debug output. It is closed only at line 180, so an exception in any group leaves it
+            // debug output. It is closed only at the end, so an exception in any group leaves it
             // open.
             Global.Get().OpenDebugTextWriter();
             Global.Get().ServerValidation();
@@ -440,7 +440,7 @@ namespace MISExtractor
                 {
                     case "-from":
                     {
-                        // The start is padded to midnight and the end (line 401) to 23:59:59, so
+                        // The start is padded to midnight and the end to 23:59:59, so
                         // both named days are covered in full. If parsing fails, TryParse leaves
                         // the date as DateTime.MinValue rather than the DateTime.Now default.
                         String from = parameters[i + 1] + " 00:00:00";
@@ -603,7 +603,7 @@ namespace MISExtractor
                         Global.Get().WriteConfig();
                     }
                     // The writer was already closed on the success path. This second close covers
-                    // the case where an exception skipped line 520.
+                    // the case where an exception skipped the first close.
                     Global.Get().CloseXMLTextWriter();
                 }
                 catch (Exception ex2)
@@ -1159,7 +1159,7 @@ namespace MISExtractor
             try
             {
                 // Only the last group assigned to Global.Pupils is counted here, which is the main
-                // roll from line 882. Guest and pre-admin pupils written earlier do not count
+                // roll. Guest and pre-admin pupils written earlier do not count
                 // towards RowsCount. thrower.Success is read before ThrowData, so it reports
                 // whether FileInput and Target succeeded. Afterwards it reports the upload.
                 if (Global.Get().Pupils.RowsCount > 0 && thrower.Success && Global.Get().ExtractIsSuccess)
