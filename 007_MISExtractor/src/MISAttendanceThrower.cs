@@ -311,11 +311,11 @@ namespace MISExtractor
             {
                 // Get response stream.
                 Global.Get().WriteToLog("Reading Response Stream...");
-                Stream _Response = webResponse.GetResponseStream();
+                Stream responseStream = webResponse.GetResponseStream();
 
                 // Read response stream.
-                StreamReader _ResponseRead = new StreamReader(_Response);
-                response = _ResponseRead.ReadToEnd();
+                StreamReader streamReader = new StreamReader(responseStream);
+                response = streamReader.ReadToEnd();
                 Global.Get().WriteToLog("Response Stream successfully recieved.");
                 Global.Get().WriteToLog("Parsing response...");
                 TextReader stringRead = new StringReader(response);

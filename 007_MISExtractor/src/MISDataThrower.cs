@@ -150,7 +150,7 @@ namespace MISExtractor
 		
 		public void ThrowData()
 		{
-			int _Start;
+			int start;
 			
 			try
 			{
@@ -163,16 +163,16 @@ namespace MISExtractor
 				
 				while (_NextChunk <= _NumChunks && _NextChunk != -1)
 				{
-					_Start = _ChunkLength * (_NextChunk-1);
+					start = _ChunkLength * (_NextChunk-1);
 					_PartHeaders = "PART=" + _NextChunk + "a" + _NumChunks + "&";
 			
 					if  (_NextChunk != _NumChunks)
 					{	
-						_Data = _TempData.Substring(_Start,_ChunkLength);
+						_Data = _TempData.Substring(start,_ChunkLength);
 					}
 					else
 					{
-						_Data = _TempData.Substring(_Start);
+						_Data = _TempData.Substring(start);
 					}
 					
 					CleanData();
@@ -202,38 +202,38 @@ namespace MISExtractor
 		
 		public void ThrowDataPart()
 		{
-			bool _Resend = false;
+			bool resend = false;
 			
 			Global.Get().WriteToLog("Preparing Post...");
 			
-			string _ElementName;
-			string _Result = "";
+			string elementName;
+			string result = "";
 			string response = string.Empty;
 			
-			_Result = "";
-			_ElementName = "";
+			result = "";
+			elementName = "";
 			
 			_Data = _EncryptionHeaders + _PartHeaders + "XMLDOC=" + _Data;
 			UTF8Encoding encoding = new UTF8Encoding();
 			Byte[] byteArray = encoding.GetBytes(_Data);
 			
 			System.Net.HttpWebRequest webRequest;
-			string _PostString = string.Empty;
+			string postString = string.Empty;
 			
 			if (_SSL || Global.Get().UseSSL)
 			{
-				_PostString =  "https://" + _TargetServer;
+				postString =  "https://" + _TargetServer;
 			}
 			else
 			{
-				_PostString = "http://" + _TargetServer;
+				postString = "http://" + _TargetServer;
 			}
 			
-			webRequest = (System.Net.HttpWebRequest)(WebRequest.Create(_PostString + "/catch.phtml"));
+			webRequest = (System.Net.HttpWebRequest)(WebRequest.Create(postString + "/catch.phtml"));
 			
 			Global.Get().WriteToLog("HttpWebRequest Created.");
 
-			string[] BypassList = {_PostString};
+			string[] BypassList = {postString};
 			
 			if (Global.Get().BypasProxy)
 			{
@@ -271,22 +271,22 @@ namespace MISExtractor
 				{
 				if (responseReader.IsStartElement())
 				{
-					_ElementName = responseReader.Name;
+					elementName = responseReader.Name;
 					
 					responseReader.Read();
 					if (responseReader.IsStartElement())
 					 {
-					 	_ElementName = responseReader.Name;
+					 	elementName = responseReader.Name;
 					 }
 					
-					if (_ElementName == "STATUS")
+					if (elementName == "STATUS")
 					{
-						_Result = responseReader.ReadString();
+						result = responseReader.ReadString();
 					}
 
 					if (responseReader.ReadString()=="1")
 					{
-						_Resend = true;
+						resend = true;
 					}
 				}
 				}
@@ -295,7 +295,7 @@ namespace MISExtractor
 			}
 			webResponse.Close();
 			
-			if (_Result == "OK")
+			if (result == "OK")
 			{
 					_Success = true;
 					
@@ -305,16 +305,16 @@ namespace MISExtractor
 			}
 			else
 			{
-				if (_Result.IndexOf("Part Required:") > -1)
+				if (result.IndexOf("Part Required:") > -1)
 				{	
 					_Success = false;
-					string[] _Parts;
-					_Parts = _Result.Split(' ');
-					_NextChunk = Convert.ToInt32(_Parts[2]);
+					string[] parts;
+					parts = result.Split(' ');
+					_NextChunk = Convert.ToInt32(parts[2]);
 					Global.Get().WriteToLog("FAILED Part Required: " + _NextChunk);
 					Global.Get().WriteToLog("Response: " + response);
 				}
-				else if (!_Resend)
+				else if (!resend)
 				{
 					_Success = false;
 					Global.Get().WriteToLog("FAILED Resend equals False: " + _NextChunk);
@@ -324,7 +324,7 @@ namespace MISExtractor
 				else
 				{
 					_Success = false;
-					Global.Get().WriteToLog("FAILED: " + _Result);
+					Global.Get().WriteToLog("FAILED: " + result);
 					Global.Get().WriteToLog("Response: " + response);
 				}
 			}

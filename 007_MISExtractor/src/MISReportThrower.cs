@@ -77,11 +77,11 @@ namespace MISExtractor
                 if (webResponse.StatusCode == HttpStatusCode.OK)
                 {
                     // Get response stream.
-                    Stream _Response = webResponse.GetResponseStream();
+                    Stream responseStream = webResponse.GetResponseStream();
 
                     // Read response stream.
-                    StreamReader _ResponseRead = new StreamReader(_Response);
-                    status = _ResponseRead.ReadToEnd();
+                    StreamReader streamReader = new StreamReader(responseStream);
+                    status = streamReader.ReadToEnd();
 
                     using (StreamWriter sw = new StreamWriter("reports.txt"))
                     {
