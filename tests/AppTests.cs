@@ -183,7 +183,7 @@ namespace Tests
                 Call(form, "btnSave_Click", null, EventArgs.Empty);
             }
             Assert.True(settings.Merge);
-            Assert.Equal("3 Months", settings.NegativeBehavourFrom);
+            Assert.Equal("3 Months", settings.NegativeBehaviourFrom);
         }
 
         [Fact]

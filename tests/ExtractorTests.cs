@@ -467,7 +467,7 @@ namespace Tests
         {
             this.process = process;
             settings.MISApplication = WelsaNo.MIS.MISGeneric.Get().GetApplication(WelsaNo.MIS.MISApplications.SIMS);
-            settings.Merge = settings.UseSSL = settings.BypasProxy = settings.IsHistoricalAttendance = false;
+            settings.Merge = settings.UseSSL = settings.BypassProxy = settings.IsHistoricalAttendance = false;
             settings.YearLimit = "";
             SIMSExtractorLibrary.Global groups = SIMSExtractorLibrary.Global.Get();
             groups.PupilsList = new List<LanvaRa.Contacts.Pupil>();

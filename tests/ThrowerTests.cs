@@ -80,7 +80,7 @@ namespace Tests
             byte[] image = { 0xFF, 0xD8, 0xFF, 0xFB, 0xEF, 0xFF };
             int port = School.FreePort();
             MISExtractor.Global settings = MISExtractor.Global.Get();
-            settings.UseSSL = settings.BypasProxy = false;
+            settings.UseSSL = settings.BypassProxy = false;
             settings.FrogServer = "localhost:" + port;
             string folder = Run.NewFolder();
             File.WriteAllBytes(Path.Combine(folder, "1001.jpg"), image);

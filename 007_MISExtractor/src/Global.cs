@@ -143,7 +143,7 @@ namespace MISExtractor
         private int livePort = 0;
 
         private bool attendanceOnly;
-        private bool bypasProxy;
+        private bool bypassProxy;
         private bool useSSL;
         private bool useUSDateFormat;
         private bool extract_empty_document_status;
@@ -695,10 +695,10 @@ namespace MISExtractor
             set { attendanceOnly = value; }
         }
 
-        public bool BypasProxy
+        public bool BypassProxy
         {
-            get { return bypasProxy; }
-            set { bypasProxy = value; }
+            get { return bypassProxy; }
+            set { bypassProxy = value; }
         }
 
         public bool SaveThrowFile
@@ -725,13 +725,13 @@ namespace MISExtractor
             set { groupSuffix = value; }
         }
 
-        public string PositiveBehavourFrom
+        public string PositiveBehaviourFrom
         {
             get { return positiveBehaviourFrom; }
             set { positiveBehaviourFrom = value; }
         }
 
-        public string NegativeBehavourFrom
+        public string NegativeBehaviourFrom
         {
             get { return negativeBehaviourFrom; }
             set { negativeBehaviourFrom = value; }
@@ -1535,7 +1535,7 @@ namespace MISExtractor
                         case "bypassproxy":
                             // As with all the TryParse calls on fields here, unparseable text sets
                             // the flag to false rather than keeping its earlier value.
-                            bool.TryParse(xNode.InnerText, out this.bypasProxy);
+                            bool.TryParse(xNode.InnerText, out this.bypassProxy);
                             break;
 
                         case "attendancesummarycode":
@@ -1701,7 +1701,7 @@ namespace MISExtractor
                             break;
 
                         case "bypassproxy":
-                            bool.TryParse(xNode.InnerText, out this.bypasProxy);
+                            bool.TryParse(xNode.InnerText, out this.bypassProxy);
                             break;
 
                         case "attendancesummarycode":
@@ -2099,7 +2099,7 @@ namespace MISExtractor
                             break;
 
                         case "bypassproxy":
-                            node.InnerText = bypasProxy.ToString();
+                            node.InnerText = bypassProxy.ToString();
                             break;
 
                         case "attendancesummarycode":

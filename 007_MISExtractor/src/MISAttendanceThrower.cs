@@ -280,7 +280,7 @@ namespace MISExtractor
             string[] proxyByPassList = {serverConnection};
             #endregion
 
-            if (Global.Get().BypasProxy)
+            if (Global.Get().BypassProxy)
             {
                 Global.Get().WriteToLog("Setting Web Proxy");
                 webRequest.Proxy = new WebProxy("http://proxy.example:3128", true, proxyByPassList);

@@ -235,7 +235,7 @@ namespace MISExtractor
 
 			string[] BypassList = {postString};
 			
-			if (Global.Get().BypasProxy)
+			if (Global.Get().BypassProxy)
 			{
 				Global.Get().WriteToLog("Setting Web Proxy");
 				webRequest.Proxy = new WebProxy("http://proxy.example:3128",true, BypassList);

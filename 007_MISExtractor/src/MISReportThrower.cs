@@ -53,7 +53,7 @@ namespace MISExtractor
                 string[] proxyByPassList = { serverConnection };
                 #endregion
 
-                if (Global.Get().BypasProxy)
+                if (Global.Get().BypassProxy)
                 {
                     webRequest.Proxy = new WebProxy("http://proxy.example:3128", true, proxyByPassList);
                 }

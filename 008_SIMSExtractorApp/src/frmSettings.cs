@@ -79,7 +79,7 @@ namespace SIMSExtractorApp
 			// reflect this check when they are shown.
 			MISExtractor.Global.Get().ServerValidation();
 			
-			chkBypassProxy.Checked = MISExtractor.Global.Get().BypasProxy;
+			chkBypassProxy.Checked = MISExtractor.Global.Get().BypassProxy;
 			chkHistoricalAtt.Checked = MISExtractor.Global.Get().HistoricalAttendance;
 			chkUseSSL.Checked = MISExtractor.Global.Get().UseSSL;
 			chkUSDateFormat.Checked = MISExtractor.Global.Get().UseUSDateFormat;
@@ -99,7 +99,7 @@ namespace SIMSExtractorApp
             // index, so a value saved in either spelling reloads correctly. Any other value,
             // including null, falls to index 0 ("All"). The indices must match the item order set
             // in InitializeComponent.
-            switch (MISExtractor.Global.Get().PositiveBehavourFrom)
+            switch (MISExtractor.Global.Get().PositiveBehaviourFrom)
             {
                 case "1week":
                 case "1 Week":
@@ -128,7 +128,7 @@ namespace SIMSExtractorApp
 
             // Same mapping as the positive list; the two switches and both combo item lists have
             // to be kept in step.
-            switch (MISExtractor.Global.Get().NegativeBehavourFrom)
+            switch (MISExtractor.Global.Get().NegativeBehaviourFrom)
             {
                 case "1week":
                 case "1 Week":
@@ -227,7 +227,7 @@ namespace SIMSExtractorApp
 		/// </summary>
 		private void btnSave_Click(object sender, System.EventArgs e)
 		{
-			MISExtractor.Global.Get().BypasProxy = chkBypassProxy.Checked;
+			MISExtractor.Global.Get().BypassProxy = chkBypassProxy.Checked;
 			MISExtractor.Global.Get().HistoricalAttendance = chkHistoricalAtt.Checked;
 			MISExtractor.Global.Get().UseSSL = chkUseSSL.Checked;
 			MISExtractor.Global.Get().UseUSDateFormat = chkUSDateFormat.Checked;
@@ -237,8 +237,8 @@ namespace SIMSExtractorApp
             MISExtractor.Global.Get().ExtractEmptyDocumentStatus = chkDocumentStatus.Checked;
             // SelectedItem is written back as the item text, so a saved value always takes the
             // spaced form such as "3 Months", which the constructor switch also accepts.
-            MISExtractor.Global.Get().PositiveBehavourFrom = cb_posBehFrom.SelectedItem.ToString();
-            MISExtractor.Global.Get().NegativeBehavourFrom = cb_negBehFrom.SelectedItem.ToString();
+            MISExtractor.Global.Get().PositiveBehaviourFrom = cb_posBehFrom.SelectedItem.ToString();
+            MISExtractor.Global.Get().NegativeBehaviourFrom = cb_negBehFrom.SelectedItem.ToString();
 			this.Close();
 		}
 

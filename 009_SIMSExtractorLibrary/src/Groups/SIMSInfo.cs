@@ -77,7 +77,7 @@ namespace SIMSExtractorLibrary.Groups
                 WriteToDebug("Extract Historical Attendance: " + MISExtractor.Global.Get().HistoricalAttendance.ToString());
                 WriteToDebug("Use SSL: " + MISExtractor.Global.Get().UseSSL.ToString());
                 WriteToDebug("Use US Date Format: " + MISExtractor.Global.Get().UseUSDateFormat.ToString());
-                WriteToDebug("Bypass Proxy: " + MISExtractor.Global.Get().BypasProxy.ToString());
+                WriteToDebug("Bypass Proxy: " + MISExtractor.Global.Get().BypassProxy.ToString());
                 WriteToDebug("Save Throw File: " + MISExtractor.Global.Get().SaveThrowFile.ToString());
                 WriteToDebug("Merge: " + MISExtractor.Global.Get().Merge.ToString());
                 WriteToDebug("Merge Master: " + MISExtractor.Global.Get().MergeMaster.ToString());

@@ -150,7 +150,7 @@ namespace SIMSExtractorLibrary.Groups
                 List<String[]> reportData = Global.Get().PopulateFromReport(groupTable.TableName, true);
                 Global.Get().RunReportTest(columnsCount, reportData, simsPermissions);
                 List<String> viewableAspectsList = LanvaRa.Assessment.Aspects.GetViewableAspects(
-                    MISExtractor.Global.Get().FrogServer, MISExtractor.Global.Get().BypasProxy);
+                    MISExtractor.Global.Get().FrogServer, MISExtractor.Global.Get().BypassProxy);
                 // filter aspects and count the Results
                 foreach (String[] value in reportData)
                 {
