@@ -165,8 +165,8 @@ public class Pupils
 
         // Scoping step
         // =============
-        DateRangeAndScopeBrowserProcess ssb1 = new DateRangeAndScopeBrowserProcess(DRASScopeTypeEnum.Attendance);
-        DateRangeAndScope dras = ssb1.DateRangeAndScope;
+        DateRangeAndScopeBrowserProcess browserProcess = new DateRangeAndScopeBrowserProcess(DRASScopeTypeEnum.Attendance);
+        DateRangeAndScope dras = browserProcess.DateRangeAndScope;
 
         dras.StartDate = startDate;
         dras.EndDate = endDate;
@@ -185,17 +185,17 @@ public class Pupils
         System.Data.DataTable studentData = new System.Data.DataTable();
         studentData.Columns.Add("PersonID");
 
-        ssb1.BrowserGroups = new ATWAttendees();
-        ((ATWAttendees)ssb1.BrowserGroups).Populate(studentData, InformationDomainEnum.Attendance);
+        browserProcess.BrowserGroups = new ATWAttendees();
+        ((ATWAttendees)browserProcess.BrowserGroups).Populate(studentData, InformationDomainEnum.Attendance);
         // The selection starts empty so that only the pupils passed in are scoped.
-        dras.SelectedBrowserGroups = ssb1.BrowserGroups.CreateEmptyCollection();
+        dras.SelectedBrowserGroups = browserProcess.BrowserGroups.CreateEmptyCollection();
 
         foreach (Pupil pupil in pupils)
         {
             System.Data.DataRow pupilRow = studentData.NewRow();
             pupilRow["PersonID"] = pupil.ID;
             ATWAttendee pupilAttendee = new ATWAttendee(pupilRow, InformationDomainEnum.Attendance);
-            ssb1.DateRangeAndScope.SelectedBrowserGroups.Add(pupilAttendee);
+            browserProcess.DateRangeAndScope.SelectedBrowserGroups.Add(pupilAttendee);
         }
 
         EditLessonMarksProcess ebm = new EditLessonMarksProcess();
@@ -225,8 +225,8 @@ public class Pupils
 
         // Scoping step
         // =============
-        DateRangeAndScopeBrowserProcess ssb1 = new DateRangeAndScopeBrowserProcess(DRASScopeTypeEnum.Attendance);
-        DateRangeAndScope dras = ssb1.DateRangeAndScope;
+        DateRangeAndScopeBrowserProcess browserProcess = new DateRangeAndScopeBrowserProcess(DRASScopeTypeEnum.Attendance);
+        DateRangeAndScope dras = browserProcess.DateRangeAndScope;
 
         dras.StartDate = startDate;
         dras.EndDate = endDate;
@@ -240,17 +240,17 @@ public class Pupils
         System.Data.DataTable studentData = new System.Data.DataTable();
         studentData.Columns.Add("PersonID");
 
-        ssb1.BrowserGroups = new ATWAttendees();
+        browserProcess.BrowserGroups = new ATWAttendees();
 
-        ((ATWAttendees)ssb1.BrowserGroups).Populate(studentData, InformationDomainEnum.Attendance);
-        dras.SelectedBrowserGroups = ssb1.BrowserGroups.CreateEmptyCollection();
+        ((ATWAttendees)browserProcess.BrowserGroups).Populate(studentData, InformationDomainEnum.Attendance);
+        dras.SelectedBrowserGroups = browserProcess.BrowserGroups.CreateEmptyCollection();
 
         foreach (Pupil pupil in pupils)
         {
             System.Data.DataRow pupilRow = studentData.NewRow();
             pupilRow["PersonID"] = pupil.ID;
             ATWAttendee pupilAttendee = new ATWAttendee(pupilRow, InformationDomainEnum.Attendance);
-            ssb1.DateRangeAndScope.SelectedBrowserGroups.Add(pupilAttendee);
+            browserProcess.DateRangeAndScope.SelectedBrowserGroups.Add(pupilAttendee);
         }
 
         EditSessionMarksProcess esm = new EditSessionMarksProcess();
