@@ -55,32 +55,32 @@ namespace LanvaRa.Assessment
 
                 HttpWebResponse response = (HttpWebResponse)request.GetResponse();
 
-                string returnCode = String.Empty;
+                string content = String.Empty;
                 if (response.StatusCode == HttpStatusCode.OK)
                 {
                     Stream answer = response.GetResponseStream();
                     StreamReader sr = new StreamReader(answer);
-                    returnCode = sr.ReadToEnd();
+                    content = sr.ReadToEnd();
 
-                    if (returnCode.StartsWith("aspects "))
+                    if (content.StartsWith("aspects "))
                     {
-                        returnCode = returnCode.Remove(0, 8);
-                        string[] ret = returnCode.Split(' ');
+                        content = content.Remove(0, 8);
+                        string[] references = content.Split(' ');
 
                         string schoolRef = WelsaNo.School.Get().SchoolReference();
-                        string tmp = string.Empty;
-                        int test = 0;
+                        string aspect = string.Empty;
+                        int aspectId = 0;
 
-                        for (int i = 0; i < ret.Length; i++)
+                        for (int i = 0; i < references.Length; i++)
                         {
-                            if (ret[i].StartsWith(schoolRef))
+                            if (references[i].StartsWith(schoolRef))
                             {
-                                tmp = ret[i].Replace(schoolRef, "");
-                                int.TryParse(tmp, out test);
+                                aspect = references[i].Replace(schoolRef, "");
+                                int.TryParse(aspect, out aspectId);
 
-                                if (test != 0)
+                                if (aspectId != 0)
                                 {
-                                    aspects.Add(tmp);
+                                    aspects.Add(aspect);
                                 }
                             }
                         }
