@@ -359,7 +359,7 @@ namespace LanvaRa
         /// </summary>
         public bool InstallReport(string reportName)
         {
-            string line = string.Empty;
+            string output = string.Empty;
 
             ProcessStartInfo psi = new ProcessStartInfo();
             psi.FileName = simsServer.InstallPath + "/CommandReportImporter.exe";
@@ -369,22 +369,22 @@ namespace LanvaRa
             psi.UseShellExecute = false;
             psi.RedirectStandardOutput = true;
 
-            Process esi = new Process();
-            esi.StartInfo = psi;
+            Process process = new Process();
+            process.StartInfo = psi;
 
-            esi.Start();
+            process.Start();
             // ReadToEnd returns only when the importer closes stdout.
-            line = esi.StandardOutput.ReadToEnd();
-            esi.WaitForExit();
-            esi.Close();
+            output = process.StandardOutput.ReadToEnd();
+            process.WaitForExit();
+            process.Close();
 
-            if (line.Contains("Password Error"))
+            if (output.Contains("Password Error"))
                 return false;
 
-            if (line.Contains("not a valid SIMS User"))
+            if (output.Contains("not a valid SIMS User"))
                 return false;
 
-            if (line.Contains("Successfully Imported"))
+            if (output.Contains("Successfully Imported"))
                 return true;
 
             return false;
