@@ -87,8 +87,7 @@ namespace LanvaRa.Assessment
 
             foreach (PRWSessionSummary summary in sessBrowse.SessionSummarys.Value)
             {
-                Session tmp = new Session(summary);
-                returnList.Add(tmp);
+                returnList.Add(new Session(summary));
             }
 
             return returnList;

@@ -52,8 +52,7 @@ namespace LanvaRa.Documents
                         {
                             if (doc.DocumentType.ID == documentType.Id && doc.LastModificationDate >= dateFrom)
                             { 
-                                Document tempDoc = this.Build(doc);
-                                documentList.Add(tempDoc);
+                                documentList.Add(this.Build(doc));
                             }
                         }
                     }
@@ -78,9 +77,7 @@ namespace LanvaRa.Documents
         public byte[] Read(Document document)
         {
             DocumentServers documentServers = new DocumentServers();
-            byte[] fileReader = documentServers.Download(document.StoredFileName, false);
-
-            return fileReader;
+            return documentServers.Download(document.StoredFileName, false);
         }
 
         /// <summary>
@@ -104,8 +101,7 @@ namespace LanvaRa.Documents
 
         private string GetFileType(string fileName)
         {
-            string mimeType = GetMimeType(System.IO.Path.GetExtension(fileName));
-            return mimeType;
+            return GetMimeType(System.IO.Path.GetExtension(fileName));
         }
 
         private string GetMimeType( string extension )
