@@ -208,16 +208,16 @@ namespace LanvaRa.Contacts
         /// </summary>
         public Pupil(string[] reportArray)
         {
-            this.id = Int32.Parse(reportArray[0].ToString());
+            this.id = Int32.Parse(reportArray[0]);
             this.legalForename = reportArray[2];
             this.middleName = reportArray[3];
             this.chosenForename = reportArray[1];
             this.legalSurname = reportArray[5];
             this.chosenSurname = reportArray[4];
-            this.dateOfBirth = DateTime.Parse(reportArray[6].ToString());
+            this.dateOfBirth = DateTime.Parse(reportArray[6]);
             this.gender = WelsaNo.MIS.MISGeneric.Get().Gender(reportArray[7]);
             this.year = reportArray[9];
-            this.DateOfAdmission = DateTime.Parse(reportArray[8].ToString());
+            this.DateOfAdmission = DateTime.Parse(reportArray[8]);
             this.uniquePupilNumber = reportArray[12];
             this.admissionNumber = reportArray[13];
         }
