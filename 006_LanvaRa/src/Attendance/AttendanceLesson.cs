@@ -168,7 +168,7 @@ namespace LanvaRa.Attendance
             this.pupilReference = WelsaNo.School.Get().SchoolReference() + this.pupilID.ToString();
 
 
-            this.id = (mark.IDAttribute).Value;
+            this.id = mark.IDAttribute.Value;
             this.idReference = WelsaNo.School.Get().SchoolReference() + this.id.ToString() + this.pupilID.ToString();
             this.ampm = mark.AMPM;
 

@@ -36,7 +36,7 @@ namespace LanvaRa.Documents
             IDocumentLinkedEntity docLinkedEntity = new DocumentLinkedEntity(selectedStudentInformation.Student.ID, "PERSON");
             DocumentLinkedEntitys linkedEntities = new DocumentLinkedEntitys();
 
-            linkedEntities.MainEntity = new DocumentLinkedEntity(docLinkedEntity.ID, (docLinkedEntity.EntityType).CodeAttribute.Value);
+            linkedEntities.MainEntity = new DocumentLinkedEntity(docLinkedEntity.ID, docLinkedEntity.EntityType.CodeAttribute.Value);
             linkedEntities.SubEntity = new DocumentLinkedEntity(docLinkedEntity.ID, "PERSON");
 
             new ManageEntityDocuments(docLinkedEntity);
