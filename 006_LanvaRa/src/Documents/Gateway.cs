@@ -65,8 +65,8 @@ namespace LanvaRa.Documents
         public string Save(Document document, string destination)
         {
             string filePath = String.Empty;
-            System.Text.RegularExpressions.Regex fileName = new System.Text.RegularExpressions.Regex("[^a-zA-Z0-9. -]");
-            filePath = destination + fileName.Replace(document.FileName, "");
+            System.Text.RegularExpressions.Regex invalidCharacters = new System.Text.RegularExpressions.Regex("[^a-zA-Z0-9. -]");
+            filePath = destination + invalidCharacters.Replace(document.FileName, "");
 
             DocumentServers documentServers = new DocumentServers();
             documentServers.DownloadFile(document.FileName, filePath, false);
