@@ -31,11 +31,11 @@ namespace WelsaNo.MIS
         {
         }
 
-        public MISApplication( MISCompany company, MISApplications misApplication, string name, Applications applcation )
+        public MISApplication( MISCompany company, MISApplications misApplication, string name, Applications application )
         {
             this.company = company;
             this.misApplication = misApplication;
-            this.application = applcation;
+            this.application = application;
             this.name = name;
         }
     }
