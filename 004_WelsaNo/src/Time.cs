@@ -31,8 +31,7 @@ namespace WelsaNo
                 if( dateStamp.Date > UNIX_START_DATE.Date )
                 {
                     TimeSpan timeSpan = dateStamp - UNIX_START_DATE;
-                    int timeStamp = ( int ) timeSpan.TotalSeconds;
-                    return timeStamp;
+                    return ( int ) timeSpan.TotalSeconds;
                 }
                 else
                     return 0;
@@ -74,8 +73,7 @@ namespace WelsaNo
                 // check date is not zero, so < 01/01/1970.  This also covers errors from the C# calls!
                 if( unixTimeStamp > 0 )
                 {
-                    DateTime dateTime = UNIX_START_DATE.AddSeconds( unixTimeStamp );
-                    return dateTime;
+                    return UNIX_START_DATE.AddSeconds( unixTimeStamp );
                 }
                 else
                     return DateTime.MinValue;
