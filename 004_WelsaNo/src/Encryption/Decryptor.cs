@@ -23,8 +23,7 @@ namespace WelsaNo.Encryption
         public string Base64( string encodedData )
         {
             byte[] decodeByte = Convert.FromBase64String( encodedData );
-            string decodedValue = System.Text.Encoding.ASCII.GetString( decodeByte );
-            return decodedValue;
+            return System.Text.Encoding.ASCII.GetString( decodeByte );
         }
 
 		public string Decrypt( string encryptedText, string key )

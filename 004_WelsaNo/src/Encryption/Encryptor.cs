@@ -23,8 +23,7 @@ namespace WelsaNo.Encryption
         public string Base64( string plainText )
         {
             byte[] encodeByte = Encoding.ASCII.GetBytes( plainText );
-            string encodedValue = Convert.ToBase64String( encodeByte );
-            return encodedValue;
+            return Convert.ToBase64String( encodeByte );
         }
 
         public string Encrypt( string plainText, string key )
